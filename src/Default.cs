@@ -2140,7 +2140,7 @@ namespace App.Core
 			}
 			if(chkGenClassConstructor.Checked)
 			{
-				rtxtGenClass.Text+=generator.BuildModelConstructor(chklColList,txtGenClassName.Text,txtModelClassName.Text,rdoVer1.Checked==true?1:2);
+				rtxtGenClass.Text+=generator.BuildConstructor(chklColList,txtGenClassName.Text,txtModelClassName.Text,rdoVer1.Checked==true?1:2);
 			}
 			if(chkGenClassMember.Checked)
 			{

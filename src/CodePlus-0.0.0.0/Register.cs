@@ -581,8 +581,8 @@ using System.Diagnostics;
                     if (wfsClient.CreateNewUser(txtUserName.Text,this.GetMd5String(txtPassWord.Text),txtTrueName.Text,txtNickName.Text,rdoSexMale.Checked?"男":"女",txtQQ.Text,txtEMail.Text))
                     {
                         MessageBox.Show("成功创建用户！\n欢迎" + txtTrueName.Text + "加入CodePlus！","恭喜",System.Windows.Forms.MessageBoxButtons.OK,System.Windows.Forms.MessageBoxIcon.Information);
-                        mainForm.UserName(txtUserName.Text);
-                        mainForm.IsLoggedIn(true);
+                        mainForm.UserName=txtUserName.Text;
+                        mainForm.IsLoggedIn=true;
                         mainForm.loginId=txtPassWord.Text;
                         mainForm.SetStatusText("成功创建新用户："+txtUserName.Text);
                         this.ClearText();

@@ -143,40 +143,42 @@ namespace App.UpdateService
 
 		/// <remarks/>
 		[System.Web.Services.Protocols.SoapRpcMethodAttribute("http://www.codeshare.example/services/ShareCode", RequestNamespace="http://www.codeshare.example/services/", ResponseNamespace="http://www.codeshare.example/services/")]
-		public bool ShareCode(string CodeName, string Code, string Remark, string username, string pwd, string userName, string Contacts, string Tels, string Email, byte StateID, string CreatedDate, string LastModifiedDate, string MACID) {
+		public bool ShareCode(string CatalogCode, string CodeId, string Title, string Lang, string Condition, string OS, string KeyWords, string Info, string Code, string Appraisal, byte Type, string userName, string pwd, string r) {
 			object[] results = this.Invoke("ShareCode", new object[] {
-																		 CodeName,
+																		 CatalogCode,
+																		 CodeId,
+																		 Title,
+																		 Lang,
+																		 Condition,
+																		 OS,
+																		 KeyWords,
+																		 Info,
 																		 Code,
-																		 Remark,
-																		 username,
-																		 pwd,
+																		 Appraisal,
+																		 Type,
 																		 userName,
-																		 Contacts,
-																		 Tels,
-																		 Email,
-																		 StateID,
-																		 CreatedDate,
-																		 LastModifiedDate,
-																		 MACID});
+																		 pwd,
+																		 r});
 			return ((bool)(results[0]));
 		}
 
 		/// <remarks/>
-		public System.IAsyncResult BeginShareCode(string CodeName, string Code, string Remark, string username, string pwd, string userName, string Contacts, string Tels, string Email, byte StateID, string CreatedDate, string LastModifiedDate, string MACID, System.AsyncCallback callback, object asyncState) {
+		public System.IAsyncResult BeginShareCode(string CatalogCode, string CodeId, string Title, string Lang, string Condition, string OS, string KeyWords, string Info, string Code, string Appraisal, byte Type, string userName, string pwd, string r, System.AsyncCallback callback, object asyncState) {
 			return this.BeginInvoke("ShareCode", new object[] {
-																	  CodeName,
+																	  CatalogCode,
+																	  CodeId,
+																	  Title,
+																	  Lang,
+																	  Condition,
+																	  OS,
+																	  KeyWords,
+																	  Info,
 																	  Code,
-																	  Remark,
-																	  username,
-																	  pwd,
+																	  Appraisal,
+																	  Type,
 																	  userName,
-																	  Contacts,
-																	  Tels,
-																	  Email,
-																	  StateID,
-																	  CreatedDate,
-																	  LastModifiedDate,
-																	  MACID}, callback, asyncState);
+																	  pwd,
+																	  r}, callback, asyncState);
 		}
 
 		/// <remarks/>
