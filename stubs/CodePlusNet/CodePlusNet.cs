@@ -1,0 +1,221 @@
+// CodePlus.Net stand-in: a small SOAP 1.1 (RPC/encoded) server on HttpListener, 127.0.0.1,
+// serving /services/codeplus.asmx for the members CodePlus calls. The real service cannot
+// be had. Arguments are read by position; data lives in files in the data folder.
+// Usage: mono CodePlusNet.exe <port> <lastVersion> <dataFolder> <catalogFile>
+//   <dataFolder>/users.txt   one user a line: name TAB md5(password) TAB the other fields
+//   <dataFolder>/shared.xml  one <Share> element a line for every shared code
+//   <catalogFile>            the catalog served by GetCodeCatalog
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Text;
+using System.Xml;
+
+namespace CodePlusNet
+{
+	public class Program
+	{
+		private const string ServiceNamespace = "http://www.codeshare.example/services/";
+		private static string lastVersion;
+		private static string dataFolder;
+		private static string catalogFile;
+
+		public static void Main(string[] args)
+		{
+			lastVersion = args[1];
+			dataFolder = args[2];
+			catalogFile = args[3];
+			Directory.CreateDirectory(dataFolder);
+			HttpListener listener = new HttpListener();
+			listener.Prefixes.Add("http://127.0.0.1:" + args[0] + "/");
+			listener.Start();
+			Console.WriteLine("CodePlus.Net stand-in on 127.0.0.1:" + args[0]);
+			while (true)
+			{
+				HttpListenerContext context = listener.GetContext();
+				try
+				{
+					Handle(context);
+				}
+				catch (Exception e)
+				{
+					Console.Error.WriteLine(e);
+				}
+			}
+		}
+
+		private static void Handle(HttpListenerContext context)
+		{
+			if (context.Request.HttpMethod != "POST" || !context.Request.Url.AbsolutePath.EndsWith("/services/codeplus.asmx"))
+			{
+				Reply(context, 404, "text/plain", "not found");
+				return;
+			}
+			XmlDocument request = new XmlDocument();
+			request.XmlResolver = null;
+			request.Load(context.Request.InputStream);
+			XmlNamespaceManager ns = new XmlNamespaceManager(request.NameTable);
+			ns.AddNamespace("soap", "http://schemas.xmlsoap.org/soap/envelope/");
+			XmlElement call = null;
+			foreach (XmlNode node in request.SelectSingleNode("/soap:Envelope/soap:Body", ns).ChildNodes)
+			{
+				if (node.NodeType == XmlNodeType.Element)
+				{
+					call = (XmlElement)node;
+					break;
+				}
+			}
+			List<string> arguments = new List<string>();
+			foreach (XmlNode node in call.ChildNodes)
+			{
+				if (node.NodeType == XmlNodeType.Element)
+				{
+					arguments.Add(node.InnerText);
+				}
+			}
+			string method = call.LocalName;
+			string type;
+			string result;
+			try
+			{
+				result = Invoke(method, arguments.ToArray(), out type);
+			}
+			catch (Exception e)
+			{
+				Reply(context, 500, "text/xml; charset=utf-8", Envelope("<soap:Fault><faultcode>soap:Server</faultcode><faultstring>" + Escape(e.Message) + "</faultstring></soap:Fault>"));
+				return;
+			}
+			Reply(context, 200, "text/xml; charset=utf-8", Envelope("<tns:" + method + "Response><" + method + "Result xsi:type=\"xsd:" + type + "\">" + Escape(result) + "</" + method + "Result></tns:" + method + "Response>"));
+		}
+
+		private static string Invoke(string method, string[] a, out string type)
+		{
+			type = "boolean";
+			switch (method)
+			{
+				case "GetLastVersion":
+					type = "string";
+					return lastVersion;
+				case "CheckUserExist":
+					return Bool(FindUser(a[0]) != null);
+				case "CreateNewUser":
+					if (a[0] == string.Empty || FindUser(a[0]) != null)
+					{
+						return Bool(false);
+					}
+					File.AppendAllText(UsersFile, string.Join("\t", Clean(a)) + "\n", Encoding.UTF8);
+					return Bool(true);
+				case "CheckIn":
+					string[] user = FindUser(a[0]);
+					return Bool(user != null && string.Equals(user[1], a[1], StringComparison.OrdinalIgnoreCase));
+				case "GetCodeCatalog":
+					string expected = a[0] == "Public" ? Md5(Md5("CodePlus") + a[2]) : Md5(StoredHash(a[0]) + a[2]);
+					CheckSignature(expected, a[1]);
+					type = "string";
+					return File.ReadAllText(catalogFile, Encoding.UTF8);
+				case "ShareCode":
+					CheckSignature(Md5(StoredHash(a[11]) + a[13]), a[12]);
+					StringBuilder share = new StringBuilder();
+					XmlWriterSettings settings = new XmlWriterSettings();
+					settings.OmitXmlDeclaration = true;
+					settings.NewLineHandling = NewLineHandling.Entitize;
+					XmlWriter writer = XmlWriter.Create(share, settings);
+					string[] names = { "CatalogCode", "CodeId", "Title", "Lang", "Condition", "OS", "KeyWords", "Info", "Code", "Appraisal", "Type", "UserName" };
+					writer.WriteStartElement("Share");
+					for (int i = 0; i < names.Length; i++)
+					{
+						writer.WriteAttributeString(names[i], a[i]);
+					}
+					writer.WriteEndElement();
+					writer.Close();
+					File.AppendAllText(Path.Combine(dataFolder, "shared.xml"), share + "\n", Encoding.UTF8);
+					return Bool(true);
+			}
+			throw new ArgumentException("Unknown method " + method);
+		}
+
+		private static string UsersFile
+		{
+			get { return Path.Combine(dataFolder, "users.txt"); }
+		}
+
+		private static string[] FindUser(string name)
+		{
+			if (!File.Exists(UsersFile))
+			{
+				return null;
+			}
+			foreach (string line in File.ReadAllLines(UsersFile, Encoding.UTF8))
+			{
+				string[] fields = line.Split('\t');
+				if (fields[0] == name)
+				{
+					return fields;
+				}
+			}
+			return null;
+		}
+
+		private static string StoredHash(string name)
+		{
+			string[] user = FindUser(name);
+			if (user == null)
+			{
+				throw new UnauthorizedAccessException("Unknown user " + name);
+			}
+			return user[1].ToUpperInvariant();
+		}
+
+		private static void CheckSignature(string expected, string given)
+		{
+			if (!string.Equals(expected, given, StringComparison.OrdinalIgnoreCase))
+			{
+				throw new UnauthorizedAccessException("Check failed");
+			}
+		}
+
+		private static string[] Clean(string[] values)
+		{
+			string[] ret = new string[values.Length];
+			for (int i = 0; i < values.Length; i++)
+			{
+				ret[i] = values[i].Replace('\t', ' ').Replace('\r', ' ').Replace('\n', ' ');
+			}
+			return ret;
+		}
+
+		private static string Md5(string text)
+		{
+			byte[] hash = System.Security.Cryptography.MD5.Create().ComputeHash(Encoding.UTF8.GetBytes(text));
+			return BitConverter.ToString(hash).Replace("-", string.Empty);
+		}
+
+		private static string Bool(bool value)
+		{
+			return value ? "true" : "false";
+		}
+
+		private static string Escape(string text)
+		{
+			return text.Replace("&", "&amp;").Replace("<", "&lt;").Replace(">", "&gt;");
+		}
+
+		private static string Envelope(string body)
+		{
+			return "<?xml version=\"1.0\" encoding=\"utf-8\"?>"
+				+ "<soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\" xmlns:soapenc=\"http://schemas.xmlsoap.org/soap/encoding/\" xmlns:tns=\"" + ServiceNamespace + "\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\">"
+				+ "<soap:Body soap:encodingStyle=\"http://schemas.xmlsoap.org/soap/encoding/\">" + body + "</soap:Body></soap:Envelope>";
+		}
+
+		private static void Reply(HttpListenerContext context, int status, string contentType, string text)
+		{
+			byte[] buffer = Encoding.UTF8.GetBytes(text);
+			context.Response.StatusCode = status;
+			context.Response.ContentType = contentType;
+			context.Response.ContentLength64 = buffer.Length;
+			context.Response.OutputStream.Write(buffer, 0, buffer.Length);
+			context.Response.OutputStream.Close();
+		}
+	}
+}
