@@ -159,6 +159,7 @@ namespace App.Core
 		private EVeip.Windows.Forms.XmlTreeView xmlTree;
 		private System.Windows.Forms.MenuItem mnuDonate;
 		private System.Windows.Forms.MenuItem mnuNetBackup;
+		private System.Windows.Forms.MenuItem mnuNetShare;
 		
 		private System.Windows.Forms.MenuItem mnuNetSeparator2;
 		private System.Windows.Forms.SaveFileDialog saveFileDialog;

@@ -231,6 +231,7 @@ namespace App.Core
 			this.btnDelete = new System.Windows.Forms.Button();
 			this.mnuNetBackup = new System.Windows.Forms.MenuItem();
 			this.mnuNetSeparator2 = new System.Windows.Forms.MenuItem();
+			this.mnuNetShare = new System.Windows.Forms.MenuItem();
 			this.saveFileDialog = new System.Windows.Forms.SaveFileDialog();
 			((System.ComponentModel.ISupportInitialize)(this.sbpStatus)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.sbpUserInfo)).BeginInit();
@@ -508,7 +509,8 @@ namespace App.Core
 																			   this.mnuNetSeparator1,
 																			   this.mnuNetBackup,
 																			   this.mnuNetSeparator2,
-																			   this.mnuNetDelete});
+																			   this.mnuNetDelete,
+																			   this.mnuNetShare});
 			// 
 			// mnuNetAddRoot
 			// 
@@ -545,6 +547,12 @@ namespace App.Core
 			this.mnuNetDelete.Index = 7;
 			this.mnuNetDelete.Text = "删除(&Delete)";
 			this.mnuNetDelete.Click += new System.EventHandler(this.mnuNetDelete_Click);
+			// 
+			// mnuNetShare
+			// 
+			this.mnuNetShare.Index = 8;
+			this.mnuNetShare.Text = "共享代码(&Share)";
+			this.mnuNetShare.Click += new System.EventHandler(this.mnuNetShare_Click);
 			// 
 			// helpProvider
 			// 
@@ -608,6 +616,7 @@ namespace App.Core
 			// 
 			this.xmlTree.AllowDrop = true;
 			this.xmlTree.ContextMenu = this.mnuNet;
+			this.xmlTree.ImageList = this.imgFolder;
 			this.xmlTree.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.xmlTree.Location = new System.Drawing.Point(0, 0);
 			this.xmlTree.Name = "xmlTree";
@@ -2489,6 +2498,17 @@ namespace App.Core
 		private void mnuNetAddCode_Click(object sender, System.EventArgs e) 
 		{
 			this.xmlTree.AddFileNode();
+		}
+
+		private void mnuNetShare_Click(object sender, System.EventArgs e) 
+		{
+			ShareCodeForm form=new ShareCodeForm();
+			form.Session=this;
+			form.User_Name=this.UserName;
+			form.Row_Title=this.txtTitle.Text;
+			form.Row_Code=this.rtxtFavorCodeShow.Text;
+			form.Row_Comment=this.rtxtFavorCodeRemark.Text;
+			form.ShowDialog(this);
 		}
 
 

@@ -40,7 +40,8 @@ namespace CodePlusNet
 				}
 				catch (Exception e)
 				{
-					Console.Error.WriteLine(e);
+					Console.Error.WriteLine(e.Message);
+					Reply(context, 500, "text/xml; charset=utf-8", Fault("soap:Client", e.Message));
 				}
 			}
 		}
@@ -83,7 +84,7 @@ namespace CodePlusNet
 			}
 			catch (Exception e)
 			{
-				Reply(context, 500, "text/xml; charset=utf-8", Envelope("<soap:Fault><faultcode>soap:Server</faultcode><faultstring>" + Escape(e.Message) + "</faultstring></soap:Fault>"));
+				Reply(context, 500, "text/xml; charset=utf-8", Fault("soap:Server", e.Message));
 				return;
 			}
 			Reply(context, 200, "text/xml; charset=utf-8", Envelope("<tns:" + method + "Response><" + method + "Result xsi:type=\"xsd:" + type + "\">" + Escape(result) + "</" + method + "Result></tns:" + method + "Response>"));
@@ -199,6 +200,11 @@ namespace CodePlusNet
 		private static string Escape(string text)
 		{
 			return text.Replace("&", "&amp;").Replace("<", "&lt;").Replace(">", "&gt;");
+		}
+
+		private static string Fault(string code, string message)
+		{
+			return Envelope("<soap:Fault><faultcode>" + code + "</faultcode><faultstring>" + Escape(message) + "</faultstring></soap:Fault>");
 		}
 
 		private static string Envelope(string body)
