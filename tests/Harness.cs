@@ -19,37 +19,63 @@ namespace App.Core.Tests
 	{
 		public static List<string> Messages = new List<string>();
 		public static Action<Form> OnDialog;
-		private static System.Windows.Forms.Timer timer;
+		private static System.Windows.Forms.Timer[] timers;
 		private const BindingFlags All = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
 
 		public static void Start()
 		{
 			Messages.Clear();
 			OnDialog = null;
-			timer = new System.Windows.Forms.Timer();
-			timer.Interval = 50;
-			timer.Tick += Tick;
-			timer.Start();
+			timers = new System.Windows.Forms.Timer[] { new System.Windows.Forms.Timer(), new System.Windows.Forms.Timer() };
+			timers[0].Tick += AnswerMessageBoxes;
+			timers[1].Tick += HandleDialogs;
+			foreach (System.Windows.Forms.Timer timer in timers)
+			{
+				timer.Interval = 50;
+				timer.Start();
+			}
 		}
 
 		public static void Stop()
 		{
-			timer.Stop();
-			timer.Dispose();
+			foreach (System.Windows.Forms.Timer timer in timers)
+			{
+				timer.Stop();
+				timer.Dispose();
+			}
 			foreach (Form form in new ArrayList(Application.OpenForms))
 			{
 				form.Dispose();
 			}
 		}
 
-		private static void Tick(object sender, EventArgs e)
+		private static bool IsMessageBox(Form form)
+		{
+			return form.GetType().Name == "MessageBoxForm";
+		}
+
+		private static void AnswerMessageBoxes(object sender, EventArgs e)
 		{
 			foreach (Form form in new ArrayList(Application.OpenForms))
 			{
-				if (form.GetType().Name == "MessageBoxForm")
+				if (IsMessageBox(form))
 				{
 					Messages.Add((string)Field(form, "msgbox_text"));
 					((Button[])Field(form, "buttons"))[0].PerformClick();
+					return;
+				}
+			}
+		}
+
+		/// <summary>
+		/// A separate timer: a message box that the handler brings up is answered by the other one.
+		/// </summary>
+		private static void HandleDialogs(object sender, EventArgs e)
+		{
+			foreach (Form form in new ArrayList(Application.OpenForms))
+			{
+				if (IsMessageBox(form))
+				{
 					return;
 				}
 			}

@@ -1,4 +1,4 @@
-// CodePlus.Net stand-in: a small SOAP 1.1 (RPC/encoded) server on HttpListener, 127.0.0.1,
+// CodePlus.Net stand-in: a small SOAP 1.1 (RPC/encoded) server over HTTP on 127.0.0.1,
 // serving /services/codeplus.asmx for the members CodePlus calls. The real service cannot
 // be had. Arguments are read by position; data lives in files in the data folder.
 // Usage: mono CodePlusNet.exe <port> <lastVersion> <dataFolder> <catalogFile>
@@ -9,7 +9,10 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
+using System.Net.Sockets;
 using System.Text;
+using System.Text.RegularExpressions;
+using System.Threading;
 using System.Xml;
 
 namespace CodePlusNet
@@ -27,67 +30,124 @@ namespace CodePlusNet
 			dataFolder = args[2];
 			catalogFile = args[3];
 			Directory.CreateDirectory(dataFolder);
-			HttpListener listener = new HttpListener();
-			listener.Prefixes.Add("http://127.0.0.1:" + args[0] + "/");
+			TcpListener listener = new TcpListener(IPAddress.Loopback, int.Parse(args[0]));
 			listener.Start();
 			Console.WriteLine("CodePlus.Net stand-in on 127.0.0.1:" + args[0]);
 			while (true)
 			{
-				HttpListenerContext context = listener.GetContext();
-				try
-				{
-					Handle(context);
-				}
-				catch (Exception e)
-				{
-					Console.Error.WriteLine(e.Message);
-					Reply(context, 500, "text/xml; charset=utf-8", Fault("soap:Client", e.Message));
-				}
+				TcpClient client = listener.AcceptTcpClient();
+				Thread thread = new Thread(delegate() { Serve(client); });
+				thread.IsBackground = true;
+				thread.Start();
 			}
 		}
 
-		private static void Handle(HttpListenerContext context)
+		/// <summary>
+		/// One HTTP/1.1 request a connection, whatever its Host header: .NET sends no loopback
+		/// address through a proxy, so through one this stand-in is reached by a name of this machine.
+		/// </summary>
+		private static void Serve(TcpClient client)
 		{
-			if (context.Request.HttpMethod != "POST" || !context.Request.Url.AbsolutePath.EndsWith("/services/codeplus.asmx"))
-			{
-				Reply(context, 404, "text/plain", "not found");
-				return;
-			}
-			XmlDocument request = new XmlDocument();
-			request.XmlResolver = null;
-			request.Load(context.Request.InputStream);
-			XmlNamespaceManager ns = new XmlNamespaceManager(request.NameTable);
-			ns.AddNamespace("soap", "http://schemas.xmlsoap.org/soap/envelope/");
-			XmlElement call = null;
-			foreach (XmlNode node in request.SelectSingleNode("/soap:Envelope/soap:Body", ns).ChildNodes)
-			{
-				if (node.NodeType == XmlNodeType.Element)
-				{
-					call = (XmlElement)node;
-					break;
-				}
-			}
-			List<string> arguments = new List<string>();
-			foreach (XmlNode node in call.ChildNodes)
-			{
-				if (node.NodeType == XmlNodeType.Element)
-				{
-					arguments.Add(node.InnerText);
-				}
-			}
-			string method = call.LocalName;
-			string type;
-			string result;
+			NetworkStream stream = client.GetStream();
 			try
 			{
-				result = Invoke(method, arguments.ToArray(), out type);
+				string head = string.Empty;
+				while (!head.EndsWith("\r\n\r\n"))
+				{
+					int b = stream.ReadByte();
+					if (b < 0)
+					{
+						return;
+					}
+					head += (char)b;
+				}
+				Match length = Regex.Match(head, @"^Content-Length:\s*(\d+)", RegexOptions.IgnoreCase | RegexOptions.Multiline);
+				if (Regex.IsMatch(head, @"^Expect:\s*100-continue", RegexOptions.IgnoreCase | RegexOptions.Multiline))
+				{
+					Write(stream, "HTTP/1.1 100 Continue\r\n\r\n");
+				}
+				byte[] body = new byte[length.Success ? int.Parse(length.Groups[1].Value) : 0];
+				for (int read = 0; read < body.Length; )
+				{
+					int count = stream.Read(body, read, body.Length - read);
+					if (count <= 0)
+					{
+						return;
+					}
+					read += count;
+				}
+				string status = "200 OK";
+				string text;
+				if (!Regex.IsMatch(head, @"^POST \S*/services/codeplus\.asmx ", RegexOptions.IgnoreCase))
+				{
+					status = "404 Not Found";
+					text = "not found";
+				}
+				else
+				{
+					text = Handle(body, ref status);
+				}
+				byte[] reply = Encoding.UTF8.GetBytes(text);
+				Write(stream, "HTTP/1.1 " + status + "\r\nContent-Type: text/xml; charset=utf-8\r\nContent-Length: " + reply.Length + "\r\nConnection: close\r\n\r\n");
+				stream.Write(reply, 0, reply.Length);
 			}
 			catch (Exception e)
 			{
-				Reply(context, 500, "text/xml; charset=utf-8", Fault("soap:Server", e.Message));
-				return;
+				Console.Error.WriteLine(e.Message);
 			}
-			Reply(context, 200, "text/xml; charset=utf-8", Envelope("<tns:" + method + "Response><" + method + "Result xsi:type=\"xsd:" + type + "\">" + Escape(result) + "</" + method + "Result></tns:" + method + "Response>"));
+			finally
+			{
+				client.Close();
+			}
+		}
+
+		private static void Write(NetworkStream stream, string text)
+		{
+			byte[] data = Encoding.ASCII.GetBytes(text);
+			stream.Write(data, 0, data.Length);
+		}
+
+		private static string Handle(byte[] body, ref string status)
+		{
+			string method = null;
+			try
+			{
+				XmlDocument request = new XmlDocument();
+				request.XmlResolver = null;
+				request.Load(new MemoryStream(body));
+				XmlNamespaceManager ns = new XmlNamespaceManager(request.NameTable);
+				ns.AddNamespace("soap", "http://schemas.xmlsoap.org/soap/envelope/");
+				XmlElement call = null;
+				foreach (XmlNode node in request.SelectSingleNode("/soap:Envelope/soap:Body", ns).ChildNodes)
+				{
+					if (node.NodeType == XmlNodeType.Element)
+					{
+						call = (XmlElement)node;
+						break;
+					}
+				}
+				List<string> arguments = new List<string>();
+				foreach (XmlNode node in call.ChildNodes)
+				{
+					if (node.NodeType == XmlNodeType.Element)
+					{
+						arguments.Add(node.InnerText);
+					}
+				}
+				method = call.LocalName;
+				string type;
+				string result;
+				lock (typeof(Program))
+				{
+					result = Invoke(method, arguments.ToArray(), out type);
+				}
+				return Envelope("<tns:" + method + "Response><" + method + "Result xsi:type=\"xsd:" + type + "\">" + Escape(result) + "</" + method + "Result></tns:" + method + "Response>");
+			}
+			catch (Exception e)
+			{
+				status = "500 Internal Server Error";
+				return Fault(method == null ? "soap:Client" : "soap:Server", e.Message);
+			}
 		}
 
 		private static string Invoke(string method, string[] a, out string type)
@@ -212,16 +272,6 @@ namespace CodePlusNet
 			return "<?xml version=\"1.0\" encoding=\"utf-8\"?>"
 				+ "<soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\" xmlns:soapenc=\"http://schemas.xmlsoap.org/soap/encoding/\" xmlns:tns=\"" + ServiceNamespace + "\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\">"
 				+ "<soap:Body soap:encodingStyle=\"http://schemas.xmlsoap.org/soap/encoding/\">" + body + "</soap:Body></soap:Envelope>";
-		}
-
-		private static void Reply(HttpListenerContext context, int status, string contentType, string text)
-		{
-			byte[] buffer = Encoding.UTF8.GetBytes(text);
-			context.Response.StatusCode = status;
-			context.Response.ContentType = contentType;
-			context.Response.ContentLength64 = buffer.Length;
-			context.Response.OutputStream.Write(buffer, 0, buffer.Length);
-			context.Response.OutputStream.Close();
 		}
 	}
 }
