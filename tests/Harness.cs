@@ -81,7 +81,7 @@ namespace App.Core.Tests
 			}
 			foreach (Form form in new ArrayList(Application.OpenForms))
 			{
-				if (form.Modal && OnDialog != null)
+				if (form.Modal && (bool)Field(form, "shown_raised") && OnDialog != null)
 				{
 					Action<Form> handler = OnDialog;
 					OnDialog = null;
@@ -272,6 +272,10 @@ namespace App.Core.Tests
 			{
 				this.process.Kill();
 				this.process.WaitForExit();
+			}
+			if (this.Folder != null)
+			{
+				Directory.Delete(this.Folder, true);
 			}
 		}
 	}
