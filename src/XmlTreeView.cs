@@ -169,6 +169,7 @@ namespace EVeip.Windows.Forms
 				((CatalogInfo)e.Node.Tag).Name = e.Label;
 			}
 			base.OnAfterLabelEdit(e);
+			this.LabelEdit = false;
 			if (!e.CancelEdit)
 			{
 				this.Save();
