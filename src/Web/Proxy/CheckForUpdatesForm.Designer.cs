@@ -31,7 +31,7 @@ namespace App.Core
 			this.richTextBox1.Location = new System.Drawing.Point(96, 16);
 			this.richTextBox1.Name = "richTextBox1";
 			this.richTextBox1.ReadOnly = true;
-			this.richTextBox1.Size = new System.Drawing.Size(232, 80);
+			this.richTextBox1.Size = new System.Drawing.Size(256, 80);
 			this.richTextBox1.TabIndex = 1;
 			this.richTextBox1.Text = "";
 			// 
@@ -39,7 +39,7 @@ namespace App.Core
 			// 
 			this.groupBox1.Location = new System.Drawing.Point(16, 104);
 			this.groupBox1.Name = "groupBox1";
-			this.groupBox1.Size = new System.Drawing.Size(312, 8);
+			this.groupBox1.Size = new System.Drawing.Size(336, 8);
 			this.groupBox1.TabIndex = 2;
 			this.groupBox1.TabStop = false;
 			// 
@@ -47,7 +47,7 @@ namespace App.Core
 			// 
 			this.linkLabel1.Location = new System.Drawing.Point(16, 128);
 			this.linkLabel1.Name = "linkLabel1";
-			this.linkLabel1.Size = new System.Drawing.Size(152, 16);
+			this.linkLabel1.Size = new System.Drawing.Size(176, 16);
 			this.linkLabel1.TabIndex = 3;
 			this.linkLabel1.TabStop = true;
 			this.linkLabel1.Text = "http://www.codeshare.example";
@@ -55,7 +55,7 @@ namespace App.Core
 			// 
 			// cmdCheck
 			// 
-			this.cmdCheck.Location = new System.Drawing.Point(176, 124);
+			this.cmdCheck.Location = new System.Drawing.Point(200, 124);
 			this.cmdCheck.Name = "cmdCheck";
 			this.cmdCheck.Size = new System.Drawing.Size(72, 23);
 			this.cmdCheck.TabIndex = 4;
@@ -64,7 +64,7 @@ namespace App.Core
 			// 
 			// cmdOk
 			// 
-			this.cmdOk.Location = new System.Drawing.Point(256, 124);
+			this.cmdOk.Location = new System.Drawing.Point(280, 124);
 			this.cmdOk.Name = "cmdOk";
 			this.cmdOk.Size = new System.Drawing.Size(72, 23);
 			this.cmdOk.TabIndex = 5;
@@ -75,7 +75,7 @@ namespace App.Core
 			// 
 			this.AcceptButton = this.cmdOk;
 			this.AutoScaleBaseSize = new System.Drawing.Size(6, 14);
-			this.ClientSize = new System.Drawing.Size(344, 160);
+			this.ClientSize = new System.Drawing.Size(368, 160);
 			this.Controls.Add(this.cmdOk);
 			this.Controls.Add(this.cmdCheck);
 			this.Controls.Add(this.linkLabel1);
