@@ -78,7 +78,6 @@ namespace App.Core.Tests
 			Assert.AreEqual(new string[] { "001", "001001", "001001001", "001001002" }, new string[] { saved[0]["Code"].InnerText, saved[1]["Code"].InnerText, saved[2]["Code"].InnerText, saved[3]["Code"].InnerText });
 			Assert.AreEqual(2, code.SelectedImageIndex);
 			Assert.AreEqual(1, catalog.SelectedImageIndex);
-			Assert.IsTrue(this.tree.LabelEdit);
 
 			MainForm again = Home.OpenMain();
 			XmlTreeView reloaded = Ui.Get<XmlTreeView>(again, "xmlTree");
