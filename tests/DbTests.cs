@@ -151,6 +151,7 @@ namespace App.Core.Tests
 		{
 			this.Select("Shop", "存储过程", "Customer_SelectByCity");
 			StringAssert.Contains("SELECT CustomerId, Name FROM Customer WHERE City = @City", Ui.Get<RichTextBox>(this.main, "rtxtViewSource").Text);
+			Assert.AreEqual(new object[] { "nvarchar", 60 }, new object[] { this.Column("@City").Type, this.Column("@City").Length });
 		}
 
 		[Test]

@@ -194,9 +194,9 @@ namespace SqlServer
 					this.CreateView(session, m.Groups[1].Value, m.Groups[2].Value, batch);
 					return null;
 				}
-				if ((m = Regex.Match(sql, @"^CREATE\s+PROC(?:EDURE)?\s+" + Name + @"\b", Options)).Success)
+				if ((m = Regex.Match(sql, @"^CREATE\s+PROC(?:EDURE)?\s+" + Name + @"\s*(.*?)\s*\bAS\b", Options)).Success)
 				{
-					this.Register(session, this.Add(session, m.Groups[1].Value, "P", batch));
+					this.CreateProcedure(session, m.Groups[1].Value, m.Groups[2].Value, batch);
 					return null;
 				}
 				if ((m = Regex.Match(sql, @"^EXEC(?:UTE)?\s+(?:dbo\.)?sp_addextendedproperty\s+(.*)$", Options)).Success)
@@ -252,6 +252,61 @@ namespace SqlServer
 			return parts;
 		}
 
+		/// <summary>
+		/// A column or parameter declaration: name, type from the type table, length in bytes, precision and scale.
+		/// </summary>
+		private static Column ParseColumn(string part, int number, out string rest)
+		{
+			Match m = Regex.Match(part, @"^\[?(@?\w+)\]?\s+\[?(\w+)\]?(?:\s*\(\s*(\d+|max)\s*(?:,\s*(\d+)\s*)?\))?(.*)$", Options);
+			if (!m.Success)
+			{
+				throw new SqlError(102, "Incorrect syntax near '" + part + "'.");
+			}
+			int[] type;
+			if (!Types.TryGetValue(m.Groups[2].Value, out type))
+			{
+				throw new SqlError(2715, "Column, parameter, or variable #" + number + ": Cannot find data type " + m.Groups[2].Value + ".");
+			}
+			Column column = new Column();
+			column.Name = m.Groups[1].Value;
+			column.Type = m.Groups[2].Value.ToLowerInvariant();
+			int size = m.Groups[3].Value == string.Empty ? 1 : (m.Groups[3].Value.ToLowerInvariant() == "max" ? -1 : int.Parse(m.Groups[3].Value));
+			column.Length = type[0];
+			column.Prec = type[1];
+			column.Scale = type[2];
+			if (column.Type == "decimal" || column.Type == "numeric")
+			{
+				column.Prec = m.Groups[3].Value == string.Empty ? 18 : size;
+				column.Scale = m.Groups[4].Value == string.Empty ? 0 : int.Parse(m.Groups[4].Value);
+				column.Length = column.Prec <= 9 ? 5 : column.Prec <= 19 ? 9 : column.Prec <= 28 ? 13 : 17;
+			}
+			else if (type[0] == 0)
+			{
+				column.Length = column.Type.StartsWith("n") && size > 0 ? size * 2 : size;
+			}
+			rest = m.Groups[5].Value;
+			return column;
+		}
+
+		private void CreateProcedure(Session session, string name, string parameters, string text)
+		{
+			DbObject procedure = this.Add(session, name, "P", text);
+			Match enclosed = Regex.Match(parameters, @"^\((.*)\)$", Options);
+			if (enclosed.Success)
+			{
+				parameters = enclosed.Groups[1].Value;
+			}
+			if (parameters.Trim() != string.Empty)
+			{
+				foreach (string part in SplitTopLevel(parameters))
+				{
+					string rest;
+					procedure.Columns.Add(ParseColumn(part, procedure.Columns.Count + 1, out rest));
+				}
+			}
+			this.Register(session, procedure);
+		}
+
 		private void CreateTable(Session session, string name, string definition)
 		{
 			DbObject table = this.Add(session, name, "U", null);
@@ -261,38 +316,12 @@ namespace SqlServer
 				{
 					continue;
 				}
-				Match m = Regex.Match(part, @"^\[?(\w+)\]?\s+\[?(\w+)\]?(?:\s*\(\s*(\d+|max)\s*(?:,\s*(\d+)\s*)?\))?(.*)$", Options);
-				if (!m.Success)
+				string rest;
+				Column column = ParseColumn(part, table.Columns.Count + 1, out rest);
+				if (table.FindColumn(column.Name) != null)
 				{
-					throw new SqlError(102, "Incorrect syntax near '" + part + "'.");
+					throw new SqlError(2705, "Column names in each table must be unique. Column name '" + column.Name + "' in table '" + name + "' is specified more than once.");
 				}
-				int[] type;
-				if (!Types.TryGetValue(m.Groups[2].Value, out type))
-				{
-					throw new SqlError(2715, "Column, parameter, or variable #" + (table.Columns.Count + 1) + ": Cannot find data type " + m.Groups[2].Value + ".");
-				}
-				if (table.FindColumn(m.Groups[1].Value) != null)
-				{
-					throw new SqlError(2705, "Column names in each table must be unique. Column name '" + m.Groups[1].Value + "' in table '" + name + "' is specified more than once.");
-				}
-				Column column = new Column();
-				column.Name = m.Groups[1].Value;
-				column.Type = m.Groups[2].Value.ToLowerInvariant();
-				int size = m.Groups[3].Value == string.Empty ? 1 : (m.Groups[3].Value.ToLowerInvariant() == "max" ? -1 : int.Parse(m.Groups[3].Value));
-				column.Length = type[0];
-				column.Prec = type[1];
-				column.Scale = type[2];
-				if (column.Type == "decimal" || column.Type == "numeric")
-				{
-					column.Prec = m.Groups[3].Value == string.Empty ? 18 : size;
-					column.Scale = m.Groups[4].Value == string.Empty ? 0 : int.Parse(m.Groups[4].Value);
-					column.Length = column.Prec <= 9 ? 5 : column.Prec <= 19 ? 9 : column.Prec <= 28 ? 13 : 17;
-				}
-				else if (type[0] == 0)
-				{
-					column.Length = column.Type.StartsWith("n") && size > 0 ? size * 2 : size;
-				}
-				string rest = m.Groups[5].Value;
 				column.Nullable = !Regex.IsMatch(rest, @"\bNOT\s+NULL\b|\bPRIMARY\s+KEY\b|\bIDENTITY\b", RegexOptions.IgnoreCase);
 				Match defaultValue = Regex.Match(rest, @"\bDEFAULT\s+(\(.*\)|N?'(?:[^']|'')*'|[\w.\-]+(?:\(\))?)", Options);
 				if (defaultValue.Success)
@@ -414,7 +443,7 @@ namespace SqlServer
 				Result result = new Result("id", "colid", "name", "type", "length", "isnullable", "xprec", "xscale", "text", "value", "isView", "depid");
 				result.IntColumns = new string[] { "id", "colid", "length", "isnullable", "xprec", "xscale", "isView", "depid" };
 				DbObject item = this.Find(session, StripOwner(Literal(m.Groups[1].Value)));
-				if (item != null && item.XType != "P")
+				if (item != null)
 				{
 					for (int i = 0; i < item.Columns.Count; i++)
 					{
