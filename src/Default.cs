@@ -1825,14 +1825,14 @@ namespace App.Core
 					if(index>-1)
 					{
 						System.Windows.Forms.TabPage[] pages=new System.Windows.Forms.TabPage[tabControl.TabPages.Count];
-						for(int i=index;i<tabControl.TabPages.Count-1;i++)
+						for(int i=index;i<pages.Length;i++)
 						{
-							pages[i]=tabControl.TabPages[i];
-							tabControl.TabPages.RemoveAt(i);
+							pages[i]=tabControl.TabPages[index];
+							tabControl.TabPages.RemoveAt(index);
 						}
 					
 						tabControl.TabPages.Add(page);
-						for(int i=index;i<pages.Length-1;i++)
+						for(int i=index;i<pages.Length;i++)
 						{
 							tabControl.TabPages.Add(pages[i]);
 						}
@@ -1854,6 +1854,11 @@ namespace App.Core
 
 		public void SetStatusText(string text) //SatusChange
 		{
+			if(this.InvokeRequired)
+			{
+				this.Invoke(new MethodInvoker(delegate { this.sbpStatus.Text=text; }));
+				return;
+			}
 			this.sbpStatus.Text=text;
 		}
 
@@ -1871,6 +1876,7 @@ namespace App.Core
 				node.Nodes.Add("存储过程");
 				tree.Nodes.Add(node);
 			}
+			reader.Close();
 			
 			this.sbpStatus.Text="数据库准备就绪!";
 		}
@@ -1897,6 +1903,7 @@ namespace App.Core
 			{
 				parentNode.Nodes.Add(reader["name"].ToString());
 			}
+			reader.Close();
 			this.sbpStatus.Text="准备就绪!";
 		}
 
@@ -1911,6 +1918,7 @@ namespace App.Core
 			{
 				parentNode.Nodes.Add(reader["name"].ToString());
 			}
+			reader.Close();
 			this.sbpStatus.Text="准备就绪!";
 		}
 
@@ -1924,6 +1932,7 @@ namespace App.Core
 			{
 				parentNode.Nodes.Add(reader["name"].ToString());
 			}
+			reader.Close();
 			this.sbpStatus.Text="准备就绪!";
 		}
 
@@ -1968,8 +1977,9 @@ namespace App.Core
 					this.ShowTableInfo(node.Parent.Parent.Text,node.Text);
 				}
 			}
-			catch
+			catch(Exception ex)
 			{
+				MessageBox.Show("读取数据库信息出错：\n"+ex.Message,"错误",MessageBoxButtons.OK,MessageBoxIcon.Error);
 			}
 		}
 
@@ -1986,19 +1996,19 @@ namespace App.Core
 				if(node.Text=="表")
 				{
 					node.Nodes.Clear();
-					this.lblCurrentDb.Text=node.Parent.Text;
+					this.txtCurrentDB.Text=node.Parent.Text;
 					this.LoadTables(node.Parent.Text,node);
 				}
 				else if(node.Text=="视图")
 				{
 					node.Nodes.Clear();
-					this.lblCurrentDb.Text=node.Parent.Text;
+					this.txtCurrentDB.Text=node.Parent.Text;
 					this.LoadViews(node.Parent.Text,node);
 				}
 				else if(node.Text=="存储过程")
 				{
 					node.Nodes.Clear();
-					this.lblCurrentDb.Text=node.Parent.Text;
+					this.txtCurrentDB.Text=node.Parent.Text;
 					this.LoadProcedures(node.Parent.Text,node);
 				}
 			}
@@ -2267,62 +2277,68 @@ namespace App.Core
 			System.Xml.XmlTextReader reader=new XmlTextReader(streamReader);
 			reader.XmlResolver=null;
 			reader.DtdProcessing=DtdProcessing.Ignore;
-			while(reader.Read())
+			try
 			{
-				if(reader.NodeType==XmlNodeType.Element && reader.Name== "Article")
+				while(reader.Read())
 				{
-					lblCodeId.Text=reader.GetAttribute("Id");
-					txtCondition.Text=reader.GetAttribute("Condition");
-					txtKeyWord.Text=reader.GetAttribute("KeyWords");
-					txtLang.Text=reader.GetAttribute("Lang");
-					txtOS.Text=reader.GetAttribute("OS");
-					txtTitle.Text=reader.GetAttribute("Title");
-					txtAuthor.Text=reader.GetAttribute("UserName");
-					lblDatetime.Text =reader.GetAttribute("Datetime");
-					switch(reader.GetAttribute("Type"))
+					if(reader.NodeType==XmlNodeType.Element && reader.Name== "Article")
 					{
-						case "1":
-							rdoComp.Checked=true;
-							break;
-						case "2":
-							rdoControl.Checked=true;
-							break;
-						case "3":
-							rdoFunC.Checked=true;
-							break;
-						case "4":
-							rdoModule.Checked=true;
-							break;
-						case "5":
-							rdoThink.Checked=true;
-							break;
-						case "6":
-							rdoSoftWare.Checked =true;
-							break;
-						default:
-							rdoFunC.Checked=true;
-							break;
-                    }
-					continue;
-				}
-				else if(reader.NodeType==XmlNodeType.Element)
-				{
-					switch(reader.Name==null?String.Empty:reader.Name)
+						lblCodeId.Text=reader.GetAttribute("Id");
+						txtCondition.Text=reader.GetAttribute("Condition");
+						txtKeyWord.Text=reader.GetAttribute("KeyWords");
+						txtLang.Text=reader.GetAttribute("Lang");
+						txtOS.Text=reader.GetAttribute("OS");
+						txtTitle.Text=reader.GetAttribute("Title");
+						txtAuthor.Text=reader.GetAttribute("UserName");
+						lblDatetime.Text =reader.GetAttribute("Datetime");
+						switch(reader.GetAttribute("Type"))
+						{
+							case "1":
+								rdoComp.Checked=true;
+								break;
+							case "2":
+								rdoControl.Checked=true;
+								break;
+							case "3":
+								rdoFunC.Checked=true;
+								break;
+							case "4":
+								rdoModule.Checked=true;
+								break;
+							case "5":
+								rdoThink.Checked=true;
+								break;
+							case "6":
+								rdoSoftWare.Checked =true;
+								break;
+							default:
+								rdoFunC.Checked=true;
+								break;
+	                    }
+						continue;
+					}
+					else if(reader.NodeType==XmlNodeType.Element)
 					{
-						case "Content":
-							rtxtFavorCodeShow.Text=reader.ReadString();
-							break;
-						case "Info":
-							rtxtFavorCodeRemark.Text=reader.ReadString();
-							break;
+						switch(reader.Name==null?String.Empty:reader.Name)
+						{
+							case "Content":
+								rtxtFavorCodeShow.Text=reader.ReadString();
+								break;
+							case "Info":
+								rtxtFavorCodeRemark.Text=reader.ReadString();
+								break;
+						}
+					}
+					if(reader.Name=="Article")
+					{
+						break;
 					}
 				}
-				if(reader.Name=="Article")
-				{
-					break;
-				}
 			}
-			reader.Close();
+			finally
+			{
+				reader.Close();
+			}
 		}
 
 		private void xmlTree_AfterSelect(object sender, System.Windows.Forms.TreeViewEventArgs e) 
@@ -2353,13 +2369,13 @@ namespace App.Core
 			System.Text.StringBuilder builder=new System.Text.StringBuilder();
 			builder.Append("<?xml version=\"1.0\" encoding=\"gb2312\"?>");
 			builder.Append(Convert.ToChar(13));
-			builder.AppendFormat("<Article Id=\"{0}\" Title=\"{1}\"",article.Id,article.Title);
-			builder.AppendFormat(" Lang=\"{0}\" Condition=\"{1}\" OS=\"{2}\" KeyWords=\"{3}\"",article.Lang,article.Condition,article.OS,article.KeyWords);
-			builder.AppendFormat(" Type=\"{0}\" Estimate=\"{1}\" UserName=\"{2}\" Datetime=\"{3}\"",article.Type.ToString(),article.Estimate.ToString(),article.UserName,article.Datetime);
+			builder.AppendFormat("<Article Id=\"{0}\" Title=\"{1}\"",System.Security.SecurityElement.Escape(article.Id),System.Security.SecurityElement.Escape(article.Title));
+			builder.AppendFormat(" Lang=\"{0}\" Condition=\"{1}\" OS=\"{2}\" KeyWords=\"{3}\"",System.Security.SecurityElement.Escape(article.Lang),System.Security.SecurityElement.Escape(article.Condition),System.Security.SecurityElement.Escape(article.OS),System.Security.SecurityElement.Escape(article.KeyWords));
+			builder.AppendFormat(" Type=\"{0}\" Estimate=\"{1}\" UserName=\"{2}\" Datetime=\"{3}\"",article.Type.ToString(),article.Estimate.ToString(),System.Security.SecurityElement.Escape(article.UserName),System.Security.SecurityElement.Escape(article.Datetime));
 			builder.Append(">"+Convert.ToChar(13));
-			builder.AppendFormat("<Content><![CDATA[{0}]]></Content>",article.Content);
+			builder.AppendFormat("<Content><![CDATA[{0}]]></Content>",(article.Content+string.Empty).Replace("]]>","]]]]><![CDATA[>"));
 			builder.Append(Convert.ToChar(13));
-			builder.AppendFormat("<Info><![CDATA[{0}]]></Info>",article.Info);
+			builder.AppendFormat("<Info><![CDATA[{0}]]></Info>",(article.Info+string.Empty).Replace("]]>","]]]]><![CDATA[>"));
 			builder.Append(Convert.ToChar(13));
 			builder.AppendFormat("<Appraisal><![CDATA[{0}]]></Appraisal></Article>",article.Appraisal);
 			System.IO.StreamWriter writer=new System.IO.StreamWriter(Application.StartupPath+@"\Data\"+fileId+".xml",false,System.Text.Encoding.Default);
@@ -2652,22 +2668,30 @@ namespace App.Core
 
 		private void CheckNewVersion()
 		{
-			long lastVersion=0;
-			App.UpdateService.CodePlusService service=new  App.UpdateService.CodePlusService();
-			this.SetStatusText("联网成功...");
-			string lastVersionText=service.GetLastVersion();
-			this.SetStatusText("获得最新版本号...");
-			lastVersion=Convert.ToInt64(lastVersionText.Replace(".",string.Empty));
-			long currentVersion=Convert.ToInt64(this.ProductVersion.Replace(".",string.Empty));
-			if(currentVersion<lastVersion)
+			Version lastVersion=null;
+			try
 			{
-				MessageBox.Show("发现新的CodePlus版本："+lastVersionText+"\n请登录www.product-home.example网站下载最新版。","有新版本",MessageBoxButtons.YesNo,MessageBoxIcon.Information);
+				App.UpdateService.CodePlusService service=new  App.UpdateService.CodePlusService();
+				this.SetStatusText("联网成功...");
+				string lastVersionText=service.GetLastVersion();
+				this.SetStatusText("获得最新版本号...");
+				lastVersion=new Version(lastVersionText);
+				Version currentVersion=new Version(this.ProductVersion);
+				if(currentVersion<lastVersion)
+				{
+					MessageBox.Show("发现新的CodePlus版本："+lastVersionText+"\n请登录www.product-home.example网站下载最新版。","有新版本",MessageBoxButtons.YesNo,MessageBoxIcon.Information);
+				}
+				else
+				{
+					MessageBox.Show("您现在使用的版本即是最新版本!","信息",MessageBoxButtons.OK,MessageBoxIcon.Information);
+				}
+				this.SetStatusText("完毕!");
 			}
-			else
+			catch
 			{
-				MessageBox.Show("您现在使用的版本即是最新版本!","信息",MessageBoxButtons.OK,MessageBoxIcon.Information);
+				MessageBox.Show("网络连接不正常，不能检查更新，请检查网络配置。","提示",MessageBoxButtons.OK,MessageBoxIcon.Warning);
+				this.SetStatusText("检查更新失败!");
 			}
-			this.SetStatusText("完毕!");
 		}
 
 		#endregion

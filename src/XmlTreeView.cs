@@ -56,10 +56,11 @@ namespace EVeip.Windows.Forms
 				return;
 			}
 			StreamReader reader = new StreamReader(path, System.Text.Encoding.Default);
+			string text = reader.ReadToEnd();
+			reader.Close();
 			XmlDocument doc = new XmlDocument();
 			doc.XmlResolver = null;
-			doc.LoadXml(reader.ReadToEnd());
-			reader.Close();
+			doc.LoadXml(text);
 			foreach (XmlNode element in doc.DocumentElement.ChildNodes)
 			{
 				if (element.NodeType != XmlNodeType.Element)

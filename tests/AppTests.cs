@@ -95,13 +95,25 @@ namespace App.Core.Tests
 			StringAssert.DoesNotContain("Secret", File.ReadAllText(Home.Config));
 
 			string[] read = null;
-			Ui.OnDialog = delegate(Form form)
+			Action<Form> readBack = delegate(Form form)
 			{
 				read = new string[] { Ui.Get<TextBox>(form, "txtIP").Text, Ui.Get<TextBox>(form, "txtProxyPort").Text, Ui.Get<RadioButton>(form, "rdoProxyUseCustom").Checked.ToString(), Ui.Get<TextBox>(form, "txtDBUser").Text, Ui.Get<TextBox>(form, "txtDBPWD").Text };
 				form.Close();
 			};
+			Ui.OnDialog = readBack;
 			Ui.Click(this.main, "mnuNetSetting");
 			Assert.AreEqual(new string[] { "127.0.0.1:8080", "3128", "True", "sa", "密码Secret" }, read);
+
+			// a port that is not a number loses none of the settings read after it
+			Ui.OnDialog = delegate(Form form)
+			{
+				Ui.Get<TextBox>(form, "txtProxyPort").Text = "abc";
+				Ui.Click(form, "btnSetProxy");
+			};
+			Ui.Click(this.main, "mnuNetSetting");
+			Ui.OnDialog = readBack;
+			Ui.Click(this.main, "mnuNetSetting");
+			Assert.AreEqual(new string[] { "127.0.0.1:8080", string.Empty, "True", "sa", "密码Secret" }, read);
 		}
 	}
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Net.NetworkInformation;
 using System.Text;
 using System.Windows.Forms;
 using NUnit.Framework;
@@ -94,6 +95,22 @@ namespace App.Core.Tests
 			return string.Join(",", names);
 		}
 
+		/// <summary>
+		/// The program's open connections to the stand-in.
+		/// </summary>
+		private int Connections()
+		{
+			int count = 0;
+			foreach (TcpConnectionInformation connection in IPGlobalProperties.GetIPGlobalProperties().GetActiveTcpConnections())
+			{
+				if (connection.RemoteEndPoint.Port == this.sql.Port && connection.State == TcpState.Established)
+				{
+					count++;
+				}
+			}
+			return count;
+		}
+
 		private ColumnInfo Column(string name)
 		{
 			foreach (ColumnInfo column in (ArrayList)Ui.Get<DataGrid>(this.main, "dgColumnsInfo").DataSource)
@@ -119,6 +136,15 @@ namespace App.Core.Tests
 			Assert.AreEqual("Customer,Orders", Names(this.tree.SelectedNode));
 			Ui.Click(this.main, "mnuMainRefresh");
 			Assert.AreEqual("Customer,Orders,Supplier", Names(this.tree.SelectedNode));
+			Assert.AreEqual("Shop", Ui.Get<TextBox>(this.main, "txtCurrentDB").Text);
+			Assert.AreEqual("当前库：", Ui.Get<Label>(this.main, "lblCurrentDb").Text);
+
+			int open = this.Connections();
+			for (int i = 0; i < 3; i++)
+			{
+				Ui.Click(this.main, "mnuMainRefresh");
+			}
+			Assert.LessOrEqual(this.Connections(), open + 1);
 		}
 
 		[Test]
@@ -144,6 +170,14 @@ namespace App.Core.Tests
 			Assert.AreEqual("订单金额", this.Column("Amount").CHName);
 			Assert.AreEqual("money", this.Column("Amount").Type);
 			Assert.AreEqual(string.Empty, this.Column("OrderId").CHName);
+
+			// written in lower case, a column whose name ends another's
+			Assert.IsTrue(new SchemaReader().TryExecute("create view dbo.CustomerCities as select dbo.Customer.City as CityName, dbo.Customer.Name from dbo.Customer", "Shop"));
+			this.Select("Shop", "视图", null);
+			Ui.Click(this.main, "mnuMainRefresh");
+			this.Select("Shop", "视图", "CustomerCities");
+			Assert.AreEqual("客户名称", this.Column("Name").CHName);
+			Assert.AreEqual(string.Empty, this.Column("CityName").CHName);
 		}
 
 		[Test]
@@ -169,6 +203,7 @@ namespace App.Core.Tests
 			{
 				StringAssert.Contains("CREATE PROCEDURE dbo." + name, all);
 			}
+			int open = this.Connections();
 			Ui.Click(this.main, "btnSaveToDB");
 			Assert.AreEqual("语法错误，或数据库中已经存在相同对象，执行失败！", Ui.LastMessage);
 
@@ -177,6 +212,13 @@ namespace App.Core.Tests
 			Assert.AreEqual("执行成功！\n", Ui.LastMessage);
 			Ui.Click(this.main, "btnSaveToDB");
 			Assert.AreEqual("语法错误，或数据库中已经存在相同对象，执行失败！", Ui.LastMessage);
+			Assert.LessOrEqual(this.Connections(), open + 1);
+			SqlHelper helper = new SqlHelper();
+			helper.DatabaseName = "School";
+			helper.ExecuteQuery("CREATE TABLE Note (NoteId int NOT NULL)");
+			helper.CloseConnection();
+			helper.ExecuteQuery("CREATE TABLE Memo (MemoId int NOT NULL)");
+			helper.Dispose();
 			Assert.AreEqual("Customer_SelectByCity,Orders_Create", Names(this.Select("Shop", "存储过程", null)));
 			this.Select("Shop", "存储过程", "Orders_Create");
 			StringAssert.Contains("insert into Orders (CustomerId,Amount,Paid,Remark) values(@CustomerId,@Amount,@Paid,@Remark)", Ui.Get<RichTextBox>(this.main, "rtxtViewSource").Text);
@@ -215,6 +257,21 @@ namespace App.Core.Tests
 			StringAssert.Contains("public object DataSource", version2);
 			StringAssert.Contains("this.txtName.Text = customer.Name;", version2);
 			Assert.AreNotEqual(version1, version2);
+
+			Assert.IsTrue(new SchemaReader().TryExecute("CREATE TABLE Badge (BadgeId int NOT NULL, Title nchar(10) NOT NULL, Stamp timestamp NOT NULL)", "School"));
+			this.Select("School", "表", null);
+			Ui.Click(this.main, "mnuMainRefresh");
+			this.Select("School", "表", "Badge");
+			for (int i = 0; i < 3; i++)
+			{
+				Ui.Get<CheckedListBox>(this.main, "chklColList").SetItemChecked(i, true);
+			}
+			Ui.Get<TextBox>(this.main, "txtGenClassName").Text = "Badge";
+			Ui.Get<TextBox>(this.main, "txtModelClassName").Text = "School.Model.Badge";
+			Ui.Click(this.main, "btnGenClass");
+			string badge = Ui.Get<RichTextBox>(this.main, "rtxtGenClass").Text;
+			StringAssert.Contains("public System.Byte[] Stamp", badge);
+			StringAssert.Contains("Database.MakeInParam(\"@Title\",System.Data.SqlDbType.NChar,", badge);
 		}
 
 		[Test]

@@ -122,7 +122,8 @@ namespace App.Core.Tests
 
 			Ui.Get<TextBox>(this.main, "txtTitle").Text = "冒泡排序";
 			Ui.Get<TextBox>(this.main, "txtLang").Text = "C#";
-			Ui.Get<RichTextBox>(this.main, "rtxtFavorCodeShow").Text = "for (int i = 0; i < n; i++) { }";
+			Ui.Get<TextBox>(this.main, "txtKeyWord").Text = "排序 \"冒泡\" & 交换";
+			Ui.Get<RichTextBox>(this.main, "rtxtFavorCodeShow").Text = "for (int i = 0; i < n; i++) { if (a[b[i]]>0) { } }";
 			Ui.Get<RichTextBox>(this.main, "rtxtFavorCodeRemark").Text = "备注 & <说明>";
 			Ui.Get<RadioButton>(this.main, "rdoModule").Checked = true;
 			Ui.Click(this.main, "btnModify");
@@ -135,7 +136,8 @@ namespace App.Core.Tests
 			this.tree.SelectedNode = code;
 			Assert.AreEqual("冒泡排序", Ui.Get<TextBox>(this.main, "txtTitle").Text);
 			Assert.AreEqual("C#", Ui.Get<TextBox>(this.main, "txtLang").Text);
-			Assert.AreEqual("for (int i = 0; i < n; i++) { }", Ui.Get<RichTextBox>(this.main, "rtxtFavorCodeShow").Text);
+			Assert.AreEqual("排序 \"冒泡\" & 交换", Ui.Get<TextBox>(this.main, "txtKeyWord").Text);
+			Assert.AreEqual("for (int i = 0; i < n; i++) { if (a[b[i]]>0) { } }", Ui.Get<RichTextBox>(this.main, "rtxtFavorCodeShow").Text);
 			Assert.AreEqual("备注 & <说明>", Ui.Get<RichTextBox>(this.main, "rtxtFavorCodeRemark").Text);
 			Assert.IsTrue(Ui.Get<RadioButton>(this.main, "rdoModule").Checked);
 			Assert.AreEqual("冒泡排序", this.SavedCatalog(Home.Catalog)[2]["Name"].InnerText);

@@ -19,6 +19,10 @@ namespace App.Core.Tests
 	{
 		public static List<string> Messages = new List<string>();
 		public static Action<Form> OnDialog;
+		/// <summary>
+		/// The button the next message box is answered with; the ones after it get the first.
+		/// </summary>
+		public static int Answer;
 		private static System.Windows.Forms.Timer[] timers;
 		private const BindingFlags All = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
 
@@ -26,6 +30,7 @@ namespace App.Core.Tests
 		{
 			Messages.Clear();
 			OnDialog = null;
+			Answer = 0;
 			timers = new System.Windows.Forms.Timer[] { new System.Windows.Forms.Timer(), new System.Windows.Forms.Timer() };
 			timers[0].Tick += AnswerMessageBoxes;
 			timers[1].Tick += HandleDialogs;
@@ -61,7 +66,8 @@ namespace App.Core.Tests
 				if (IsMessageBox(form))
 				{
 					Messages.Add((string)Field(form, "msgbox_text"));
-					((Button[])Field(form, "buttons"))[0].PerformClick();
+					((Button[])Field(form, "buttons"))[Answer].PerformClick();
+					Answer = 0;
 					return;
 				}
 			}
@@ -142,6 +148,19 @@ namespace App.Core.Tests
 				Application.DoEvents();
 				Thread.Sleep(10);
 			}
+		}
+
+		/// <summary>
+		/// Pumps until a worker thread's result shows, for 20 seconds at most; whether it did.
+		/// </summary>
+		public static bool WaitFor(Func<bool> done)
+		{
+			DateTime end = DateTime.Now.AddSeconds(20);
+			while (!done() && DateTime.Now < end)
+			{
+				Pump();
+			}
+			return done();
 		}
 	}
 

@@ -43,17 +43,26 @@ namespace App.Core.Tests
 		private string Register(string password)
 		{
 			string name = "user" + Guid.NewGuid().ToString("N").Substring(0, 8);
-			UserRegistrationForm form = new UserRegistrationForm();
-			form.mainForm = this.main;
-			Ui.Get<TextBox>(form, "txtUserName").Text = name;
-			Ui.Call(form, "ThreadMethod");
+			UserRegistrationForm form = this.RegistrationForm(name);
+			Ui.Click(form, "btnCheckUser");
+			Assert.IsTrue(Ui.WaitFor(delegate { return Ui.Get<Button>(form, "btnCheckUser").Enabled; }));
 			Assert.AreEqual("检查通过，请继续注册！", Ui.Get<StatusBarPanel>(this.main, "sbpStatus").Text);
 			Ui.Get<TextBox>(form, "txtPassWord").Text = password;
 			Ui.Get<TextBox>(form, "txtRePwd").Text = password;
+			Ui.Click(form, "btnRegUser");
+			Assert.IsTrue(Ui.WaitFor(delegate { return !form.Visible; }));
+			return name;
+		}
+
+		private UserRegistrationForm RegistrationForm(string name)
+		{
+			UserRegistrationForm form = new UserRegistrationForm();
+			form.mainForm = this.main;
+			form.Show();
+			Ui.Get<TextBox>(form, "txtUserName").Text = name;
 			Ui.Get<TextBox>(form, "txtTrueName").Text = "张三";
 			Ui.Get<TextBox>(form, "txtQQ").Text = "12345";
-			Ui.Call(form, "ThreadMethod1");
-			return name;
+			return form;
 		}
 
 		private LoginForm LogIn(string name, string password)
@@ -71,6 +80,9 @@ namespace App.Core.Tests
 		{
 			Ui.Call(this.main, "CheckNewVersion");
 			StringAssert.StartsWith("发现新的CodePlus版本：9.9.9.9", Ui.LastMessage);
+			Home.Set("InternetServicesUri", "127.0.0.1:1");
+			Ui.Call(this.main, "CheckNewVersion");
+			Assert.AreEqual("网络连接不正常，不能检查更新，请检查网络配置。", Ui.LastMessage);
 		}
 
 		[Test]
@@ -83,6 +95,9 @@ namespace App.Core.Tests
 				form.statusLog = this.main;
 				Ui.Call(form, "CheckForUpdatesFunction");
 				Assert.AreEqual("您现在使用的版本即是最新版本!", Ui.LastMessage);
+				Home.Set("InternetServicesUri", "127.0.0.1:1");
+				Ui.Call(form, "CheckForUpdatesFunction");
+				Assert.AreEqual("网络连接不正常，不能检查更新，请检查网络配置。", Ui.LastMessage);
 			}
 		}
 
@@ -131,11 +146,22 @@ namespace App.Core.Tests
 			Assert.AreEqual("当前用户：" + name, Ui.Get<StatusBarPanel>(this.main, "sbpUserInfo").Text);
 			Assert.AreEqual("secret", this.main.loginId);
 
-			UserRegistrationForm again = new UserRegistrationForm();
-			again.mainForm = this.main;
-			Ui.Get<TextBox>(again, "txtUserName").Text = name;
-			Ui.Call(again, "ThreadMethod1");
+			UserRegistrationForm again = this.RegistrationForm(name);
+			Ui.Click(again, "btnRegUser");
+			Assert.IsTrue(Ui.WaitFor(delegate { return Ui.Get<Button>(again, "btnRegUser").Enabled; }));
 			Assert.AreEqual("已经存在该用户名，请选择其他试试！", Ui.LastMessage);
+		}
+
+		[Test]
+		public void NameCheckWithoutTheNetworkCanBeRetried()
+		{
+			Home.Set("InternetServicesUri", "127.0.0.1:1");
+			UserRegistrationForm form = this.RegistrationForm("someone");
+			Ui.Answer = 1;
+			Ui.Click(form, "btnCheckUser");
+			Assert.IsTrue(Ui.WaitFor(delegate { return Ui.Messages.Count == 2 && Ui.Get<Button>(form, "btnCheckUser").Enabled; }));
+			Assert.AreEqual("网络连接不正常，不能验证用户名，请检查网络配置。", Ui.Messages[0]);
+			Assert.AreEqual(Ui.Messages[0], Ui.Messages[1]);
 		}
 
 		[Test]
@@ -178,7 +204,11 @@ namespace App.Core.Tests
 				catalogs.SelectedNode = catalogs.Nodes[0].Nodes[0];
 				Ui.Get<TextBox>(form, "txtLang").Text = "C#";
 				Ui.Get<TextBox>(form, "txtCondition").Text = "VS2003";
-				Ui.Call(form, "shareCode");
+				Ui.Get<TextBox>(form, "txtOS").Text = "Windows";
+				int before = Ui.Messages.Count;
+				Ui.Click(form, "btnShare");
+				Ui.WaitFor(delegate { return Ui.Messages.Count > before; });
+				form.Close();
 			};
 			Ui.Click(this.main, "mnuNetShare");
 			Assert.AreEqual("共享成功！感谢您的支持。", Ui.LastMessage);
@@ -187,6 +217,15 @@ namespace App.Core.Tests
 			StringAssert.Contains("CatalogCode=\"001001\"", shared);
 			StringAssert.Contains("Title=\"二分查找\"", shared);
 			StringAssert.Contains("UserName=\"" + name + "\"", shared);
+		}
+
+		[Test]
+		public void SharingWithoutTheCatalogOrTheNetworkClosesTheForm()
+		{
+			Home.Set("InternetServicesUri", "127.0.0.1:1");
+			Ui.Click(this.main, "mnuNetShare");
+			StringAssert.StartsWith("网络出错问题！", Ui.LastMessage);
+			Assert.IsFalse(File.Exists(Home.Catalog));
 		}
 
 		[Test]

@@ -21,6 +21,8 @@ namespace App.Core.Tests
 			runnerArgs[3] = "-xml:" + result;
 			args.CopyTo(runnerArgs, 4);
 			File.Delete(result);
+			// as .NET under a debugger: a control touched from a worker thread throws
+			System.Windows.Forms.Control.CheckForIllegalCrossThreadCalls = true;
 			int code = NUnit.ConsoleRunner.Runner.Main(runnerArgs);
 			if (!File.Exists(result))
 			{

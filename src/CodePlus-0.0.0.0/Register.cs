@@ -514,25 +514,37 @@ using System.Diagnostics;
             try
             {
                 App.UpdateService.CodePlusService wfsClient=new App.UpdateService.CodePlusService();
-                if (wfsClient.CheckUserExist(txtUserName.Text))
+                bool exists = wfsClient.CheckUserExist(txtUserName.Text);
+                this.Invoke(new MethodInvoker(delegate
                 {
-                    lblUserName.ForeColor=Color.Red;
-                    MessageBox.Show("已经存在该用户名，请选择其他试试！","提示",System.Windows.Forms.MessageBoxButtons.OK,System.Windows.Forms.MessageBoxIcon.Warning);
-                    mainForm.SetStatusText("该用户名已经存在，请重新选择。");
-                }
-                else
-                {
-                    lblUserName.ForeColor=Color.Black;
-                    SetEnableCtl(true);
-                            btnCheckUser.Text="重选用户名";
-                            mainForm.SetStatusText("检查通过，请继续注册！");
-                }
-                btnCheckUser.Enabled=true;
+                    if (exists)
+                    {
+                        lblUserName.ForeColor=Color.Red;
+                        MessageBox.Show("已经存在该用户名，请选择其他试试！","提示",System.Windows.Forms.MessageBoxButtons.OK,System.Windows.Forms.MessageBoxIcon.Warning);
+                        mainForm.SetStatusText("该用户名已经存在，请重新选择。");
+                    }
+                    else
+                    {
+                        lblUserName.ForeColor=Color.Black;
+                        SetEnableCtl(true);
+                                btnCheckUser.Text="重选用户名";
+                                mainForm.SetStatusText("检查通过，请继续注册！");
+                    }
+                    btnCheckUser.Enabled=true;
+                }));
             }
             catch
             {
-                MessageBox.Show("网络连接不正常，不能验证用户名，请检查网络配置。","提示",System.Windows.Forms.MessageBoxButtons.AbortRetryIgnore,System.Windows.Forms.MessageBoxIcon.Warning);
-                SetEnableCtl(false);
+                this.Invoke(new MethodInvoker(delegate
+                {
+                    DialogResult result = MessageBox.Show("网络连接不正常，不能验证用户名，请检查网络配置。","提示",System.Windows.Forms.MessageBoxButtons.AbortRetryIgnore,System.Windows.Forms.MessageBoxIcon.Warning);
+                    SetEnableCtl(false);
+                    btnCheckUser.Enabled=true;
+                    if (result == DialogResult.Retry)
+                    {
+                        btnCheckUser_Click(btnCheckUser, System.EventArgs.Empty);
+                    }
+                }));
             }
         }
 
@@ -571,35 +583,47 @@ using System.Diagnostics;
 
                 if (wfsClient.CheckUserExist(txtUserName.Text))
                 {
-                    lblUserName.ForeColor = Color.Red;
-                    MessageBox.Show("已经存在该用户名，请选择其他试试！","提示",System.Windows.Forms.MessageBoxButtons.OK,System.Windows.Forms.MessageBoxIcon.Warning);
-                    mainForm.SetStatusText("该用户名已经被其他人注册！");
-                    btnRegUser.Enabled = true;
+                    this.Invoke(new MethodInvoker(delegate
+                    {
+                        lblUserName.ForeColor = Color.Red;
+                        MessageBox.Show("已经存在该用户名，请选择其他试试！","提示",System.Windows.Forms.MessageBoxButtons.OK,System.Windows.Forms.MessageBoxIcon.Warning);
+                        mainForm.SetStatusText("该用户名已经被其他人注册！");
+                        btnRegUser.Enabled = true;
+                    }));
                 }
                 else
                 {
                     if (wfsClient.CreateNewUser(txtUserName.Text,this.GetMd5String(txtPassWord.Text),txtTrueName.Text,txtNickName.Text,rdoSexMale.Checked?"男":"女",txtQQ.Text,txtEMail.Text))
                     {
-                        MessageBox.Show("成功创建用户！\n欢迎" + txtTrueName.Text + "加入CodePlus！","恭喜",System.Windows.Forms.MessageBoxButtons.OK,System.Windows.Forms.MessageBoxIcon.Information);
-                        mainForm.UserName=txtUserName.Text;
-                        mainForm.IsLoggedIn=true;
-                        mainForm.loginId=txtPassWord.Text;
-                        mainForm.SetStatusText("成功创建新用户："+txtUserName.Text);
-                        this.ClearText();
-                        this.SetEnableCtl(false);
-                        this.Close();
+                        this.Invoke(new MethodInvoker(delegate
+                        {
+                            MessageBox.Show("成功创建用户！\n欢迎" + txtTrueName.Text + "加入CodePlus！","恭喜",System.Windows.Forms.MessageBoxButtons.OK,System.Windows.Forms.MessageBoxIcon.Information);
+                            mainForm.UserName=txtUserName.Text;
+                            mainForm.IsLoggedIn=true;
+                            mainForm.loginId=txtPassWord.Text;
+                            mainForm.SetStatusText("成功创建新用户："+txtUserName.Text);
+                            this.ClearText();
+                            this.SetEnableCtl(false);
+                            this.Close();
+                        }));
                     }
                     else
                     {
-                        MessageBox.Show("创建失败！","出错信息",System.Windows.Forms.MessageBoxButtons.OK,System.Windows.Forms.MessageBoxIcon.Warning);
-                        btnRegUser.Enabled = true;
+                        this.Invoke(new MethodInvoker(delegate
+                        {
+                            MessageBox.Show("创建失败！","出错信息",System.Windows.Forms.MessageBoxButtons.OK,System.Windows.Forms.MessageBoxIcon.Warning);
+                            btnRegUser.Enabled = true;
+                        }));
                     }
                 }
             }
             catch(Exception e1)
             {
-                MessageBox.Show("网络连接不正常，不能验证用户名，请检查网络配置。\n\n" + e1.ToString(),"提示",System.Windows.Forms.MessageBoxButtons.OK,System.Windows.Forms.MessageBoxIcon.Error);
-                this.SetEnableCtl(false);
+                this.Invoke(new MethodInvoker(delegate
+                {
+                    MessageBox.Show("网络连接不正常，不能验证用户名，请检查网络配置。\n\n" + e1.ToString(),"提示",System.Windows.Forms.MessageBoxButtons.OK,System.Windows.Forms.MessageBoxIcon.Error);
+                    this.SetEnableCtl(false);
+                }));
             }
         }
 
@@ -627,7 +651,7 @@ using System.Diagnostics;
 
         private void linkToServer_LinkClicked(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e)
         {
-            System.Diagnostics.Process.Start(e.Link.ToString());
+            System.Diagnostics.Process.Start(this.linkToServer.Text);
         }
 
     }

@@ -67,7 +67,7 @@ namespace App.Core
 					result = "System.Decimal";
 					break;
 				case "timestamp":
-					result = "System.DateTime";
+					result = "System.Byte[]";
 					break;
 				case "tinyint":
 					result = "System.Byte";
@@ -81,7 +81,7 @@ namespace App.Core
 				case "varchar":
 					result = "String";
 					break;
-				case "Variant":
+				case "sql_variant":
 					result = "Object";
 					break;
 				default:
@@ -216,10 +216,10 @@ namespace App.Core
 					result = "Money"; 
 					break;
 				case "nchar":
-					result = "Nchar";      
+					result = "NChar";      
 					break;
 				case "ntext":
-					result = "Ntext";   
+					result = "NText";   
 					break;
 				case "numeric":
 					result = "Decimal";
@@ -1951,7 +1951,7 @@ namespace App.Core
 				case "RegularExpressionValidator":
 					result = "val";
 					break;
-				case "RegularFieldValidator":
+				case "RequiredFieldValidator":
 					result = "rfv";
 					break;
 				case "RangeValidator":

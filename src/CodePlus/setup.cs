@@ -359,7 +359,7 @@ namespace App.Core
                     serviceUri = AppConfig.GetConfigValue("InternetServicesUri");
                     proxy = AppConfig.GetConfigValue("Proxy");
                     string portText = AppConfig.GetConfigValue("ProxyPort");
-                    result = ((portText == string.Empty) ? 0 : System.Convert.ToInt32(portText));
+                    int.TryParse(portText, out result);
                     checked2 = (AppConfig.GetConfigValue("EnableCustomProxy") == "true");
                     checked3 = (AppConfig.GetConfigValue("SameAsInternetSettings") == "true");
                     checked4 = (AppConfig.GetConfigValue("LinkLocalSQLServer") == "true");
@@ -536,10 +536,11 @@ namespace App.Core
                 builder.UserID = txtDBUser.Text;
                 builder.Password = txtDBPWD.Text;
                 builder.InitialCatalog = "master";
-				System.Data.SqlClient.SqlConnection sqlcon=new System.Data.SqlClient.SqlConnection(builder.ConnectionString);
-                sqlcon.Open();
-                sqlcon.Close();
-                sqlcon.Dispose();
+                using (System.Data.SqlClient.SqlConnection sqlcon = new System.Data.SqlClient.SqlConnection(builder.ConnectionString))
+                {
+                    sqlcon.Open();
+                    sqlcon.Close();
+                }
             }
             catch(System.Exception e)
             {

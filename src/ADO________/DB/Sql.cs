@@ -169,7 +169,7 @@ namespace App.Core
 
 		private void OpenConnection()
 		{
-            if (sql == null)
+            if (sql == null || sql.State == ConnectionState.Closed)
             {
                 sql = new SqlConnection(connString + _DatabaseName);
                 sql.Open();

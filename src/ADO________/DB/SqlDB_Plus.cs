@@ -238,16 +238,17 @@ namespace App.Core
             viewSql = viewSql.Replace("\r\n", string.Empty);
             //CREATE VIEW [dbo].[testview] WITH ENCRYPTION AS SELECT     dbo.test.tname, dbo.test.unit, dbo.c.uname FROM         dbo.test INNER JOIN          dbo.c ON dbo.test.cid = dbo.c.cid	
             string end = "FROM";
-            string strCommand = viewSql.Substring(0, viewSql.IndexOf(end)); 
             string start = "SELECT";
-            strCommand = strCommand.Substring(strCommand.IndexOf(start));
+            int startIndex = viewSql.IndexOf(start, StringComparison.OrdinalIgnoreCase);
+            int endIndex = startIndex == -1 ? -1 : viewSql.IndexOf(end, startIndex, StringComparison.OrdinalIgnoreCase);
+            string strCommand = endIndex == -1 ? string.Empty : viewSql.Substring(startIndex, endIndex - startIndex);
 
             
             //'SELECT dbo.test.tname, dbo.test.unit, dbo.c.uname 
             string[] columns = strCommand.Split(',');
             foreach (string str in columns)
             {
-                if (str.IndexOf(keyColumn) != -1) { strCommand = str; break; }
+                if (System.Text.RegularExpressions.Regex.IsMatch(str, @"[.\s]" + System.Text.RegularExpressions.Regex.Escape(keyColumn) + @"\s*$")) { strCommand = str; break; }
             }
             string[] parts = strCommand.Split('.');
             if (parts.Length != 3)
@@ -258,10 +259,10 @@ namespace App.Core
             }
             tableName = parts[1];
 
-            if (parts[2].IndexOf(" AS ")!=-1)
+            if (parts[2].ToUpper().IndexOf(" AS ")!=-1)
             {
                 end = " AS ";
-                columnName = parts[2].Remove(parts[2].IndexOf(end),parts[2].Length-parts[2].IndexOf(end));
+                columnName = parts[2].Remove(parts[2].ToUpper().IndexOf(end),parts[2].Length-parts[2].ToUpper().IndexOf(end));
             }
             else
             {
@@ -283,6 +284,7 @@ namespace App.Core
                 ret = helper.ExecuteQuery(sql);
             }
             catch { }
+            helper.Dispose();
             if (ret != 0) { return true; }
             return false;
         }

@@ -501,11 +501,8 @@ namespace App.Core
 			if(File.Exists(System.Windows.Forms.Application.StartupPath + "\\Data\\CodeCatalog.xml") == false)
 			{
 				this.Session.SetStatusText("没有发现共享目录文件...");
-				ThreadStart down = new ThreadStart(downLoadCat);
-				Thread thd = new Thread(down);
 				this.Session.SetStatusText("尝试从网上下载共享目录...");
-				thd.Start();
-				thd.Join();
+				this.downLoadCat();
 			}
 			else
 			{
@@ -514,7 +511,10 @@ namespace App.Core
 				sr.Close();
 
 			}
-			CreateSCatalog(this.mXmlText);
+			if(this.mXmlText != string.Empty)
+			{
+				CreateSCatalog(this.mXmlText);
+			}
 		}
 		/// <summary>
 		/// 联网初始化目录
@@ -640,10 +640,7 @@ namespace App.Core
 			{
 				this.btnSynCatalog.Enabled = false;
 				this.Session.SetStatusText("开始同步共享目录...");
-				ThreadStart down = new ThreadStart(downLoadCat);
-				Thread thd = new Thread(down);
-				thd.Start();
-				thd.Join();
+				this.downLoadCat();
 				this.CreateSCatalog(this.mXmlText);
 			}
 			else
@@ -709,21 +706,41 @@ namespace App.Core
 				string pwd = GetMD5(GetMD5(this.Session.loginId)+rs);
 				App.UpdateService.CodePlusService wb = new App.UpdateService.CodePlusService();
 				this.Session.SetStatusText("开始上传共享代码...");
+				//RichTextBox的文本要经其窗口读取，须在界面线程上读
+				string info = null;
+				string code = null;
+				this.Invoke(new MethodInvoker(delegate { info = this.rtxtInfo.Text; code = this.rtxtCode.Text; }));
 				if(wb.ShareCode(this.lblCatalogCode.Text,this.lblCatalogCode.Text+rs,this.txtTitle.Text,
 					this.txtLang.Text,this.txtCondition.Text,this.txtOS.Text,this.txtKeyWord.Text,
-					this.rtxtInfo.Text,this.rtxtCode.Text,string.Empty,this.Get1246Type(),
+					info,code,string.Empty,this.Get1246Type(),
 					this.Session.UserName,pwd,rs))
 				{
 					this.Session.SetStatusText("上传共享代码成功!");
-					System.Windows.Forms.MessageBox.Show("共享成功！感谢您的支持。",
-						"成功",MessageBoxButtons.OK,MessageBoxIcon.Information);
-					this.Close();
+					this.Invoke(new MethodInvoker(delegate
+					{
+						System.Windows.Forms.MessageBox.Show("共享成功！感谢您的支持。",
+							"成功",MessageBoxButtons.OK,MessageBoxIcon.Information);
+						this.Close();
+					}));
+				}
+				else
+				{
+					this.Invoke(new MethodInvoker(delegate
+					{
+						System.Windows.Forms.MessageBox.Show("共享失败！","出错信息",MessageBoxButtons.OK,MessageBoxIcon.Warning);
+						this.btnShare.Enabled = true;
+						this.isActivityControl(true);
+					}));
 				}
 			}
 			catch(Exception e)
 			{
-				System.Windows.Forms.MessageBox.Show(e.ToString());
-				this.btnShare.Enabled = true;
+				this.Invoke(new MethodInvoker(delegate
+				{
+					System.Windows.Forms.MessageBox.Show(e.ToString());
+					this.btnShare.Enabled = true;
+					this.isActivityControl(true);
+				}));
 			}
 		}
 		/// <summary>

@@ -67,28 +67,36 @@ namespace App.Core
 
 		private void CheckForUpdatesFunction()
 		{
-				long newversion=0;
-				App.UpdateService.CodePlusService cp = new App.UpdateService.CodePlusService();
-
-				this.statusLog.SetStatusText("联网成功...");
-
-				string lastversion=cp.GetLastVersion();
-
-				this.statusLog.SetStatusText("获得最新版本号...");
-
-				newversion=System.Convert.ToInt64(lastversion.Replace(".",""));
-				long nowversion=System.Convert.ToInt64(this.ProductVersion.Replace(".",""));
-
-				if(nowversion<newversion)
+				System.Version newversion=null;
+				try
 				{
-					System.Windows.Forms.MessageBox.Show("发现新的CodePlus版本："+lastversion +"\n请登录www.codeshare.example网站下载最新版。","有新版本",System.Windows.Forms.MessageBoxButtons.YesNo,System.Windows.Forms.MessageBoxIcon.Information);
-				}
-				else
-				{
-					System.Windows.Forms.MessageBox.Show("您现在使用的版本即是最新版本!","信息",System.Windows.Forms.MessageBoxButtons.OK,System.Windows.Forms.MessageBoxIcon.Information);
-				}
+					App.UpdateService.CodePlusService cp = new App.UpdateService.CodePlusService();
 
-				this.statusLog.SetStatusText("完毕!");
+					this.statusLog.SetStatusText("联网成功...");
+
+					string lastversion=cp.GetLastVersion();
+
+					this.statusLog.SetStatusText("获得最新版本号...");
+
+					newversion=new System.Version(lastversion);
+					System.Version nowversion=new System.Version(this.ProductVersion);
+
+					if(nowversion<newversion)
+					{
+						System.Windows.Forms.MessageBox.Show("发现新的CodePlus版本："+lastversion +"\n请登录www.codeshare.example网站下载最新版。","有新版本",System.Windows.Forms.MessageBoxButtons.YesNo,System.Windows.Forms.MessageBoxIcon.Information);
+					}
+					else
+					{
+						System.Windows.Forms.MessageBox.Show("您现在使用的版本即是最新版本!","信息",System.Windows.Forms.MessageBoxButtons.OK,System.Windows.Forms.MessageBoxIcon.Information);
+					}
+
+					this.statusLog.SetStatusText("完毕!");
+				}
+				catch
+				{
+					System.Windows.Forms.MessageBox.Show("网络连接不正常，不能检查更新，请检查网络配置。","提示",System.Windows.Forms.MessageBoxButtons.OK,System.Windows.Forms.MessageBoxIcon.Warning);
+					this.statusLog.SetStatusText("检查更新失败!");
+				}
 
 		}
 	}

@@ -34,7 +34,7 @@ namespace App.UpdateService
 				proxy=AppConfig.GetConfigValue("Proxy");
 			
 				string sPort=AppConfig.GetConfigValue("ProxyPort");
-				port =(sPort==string.Empty)?0:System.Convert.ToInt32(sPort);
+				int.TryParse(sPort,out port);
 			
 				enableProxy=AppConfig.GetConfigValue("EnableCustomProxy") =="true"?true:false;
 		

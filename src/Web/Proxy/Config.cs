@@ -44,13 +44,14 @@ namespace App.Core
 			if (strItem.Length==2)
 			{
 				ok.Host =strItem[0];
-				ok.Port= int.Parse (strItem[1]); 
+				int.TryParse (strItem[1],out ok.Port); 
 			}
 			else
 			{
 				ok.Host =string.Empty;
 				ok.Port = 0;
 			}
+			rkWinInet.Close();
 
 			return ok;
 		}
