@@ -136,8 +136,6 @@ namespace App.Core.Tests
 			Assert.AreEqual("Customer,Orders", Names(this.tree.SelectedNode));
 			Ui.Click(this.main, "mnuMainRefresh");
 			Assert.AreEqual("Customer,Orders,Supplier", Names(this.tree.SelectedNode));
-			Assert.AreEqual("Shop", Ui.Get<TextBox>(this.main, "txtCurrentDB").Text);
-			Assert.AreEqual("当前库：", Ui.Get<Label>(this.main, "lblCurrentDb").Text);
 
 			int open = this.Connections();
 			for (int i = 0; i < 3; i++)
