@@ -2668,14 +2668,13 @@ namespace App.Core
 
 		private void CheckNewVersion()
 		{
-			Version lastVersion=null;
 			try
 			{
 				App.UpdateService.CodePlusService service=new  App.UpdateService.CodePlusService();
 				this.SetStatusText("联网成功...");
 				string lastVersionText=service.GetLastVersion();
 				this.SetStatusText("获得最新版本号...");
-				lastVersion=new Version(lastVersionText);
+				Version lastVersion=new Version(lastVersionText);
 				Version currentVersion=new Version(this.ProductVersion);
 				if(currentVersion<lastVersion)
 				{

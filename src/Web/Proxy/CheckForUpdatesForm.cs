@@ -67,7 +67,6 @@ namespace App.Core
 
 		private void CheckForUpdatesFunction()
 		{
-				System.Version newversion=null;
 				try
 				{
 					App.UpdateService.CodePlusService cp = new App.UpdateService.CodePlusService();
@@ -78,7 +77,7 @@ namespace App.Core
 
 					this.statusLog.SetStatusText("获得最新版本号...");
 
-					newversion=new System.Version(lastversion);
+					System.Version newversion=new System.Version(lastversion);
 					System.Version nowversion=new System.Version(this.ProductVersion);
 
 					if(nowversion<newversion)
