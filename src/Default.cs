@@ -2519,7 +2519,7 @@ namespace App.Core
 		private void mnuNetShare_Click(object sender, System.EventArgs e) 
 		{
 			ShareCodeForm form=new ShareCodeForm();
-			form.Session=this;
+			form.mainForm=this;
 			form.User_Name=this.UserName;
 			form.Row_Title=this.txtTitle.Text;
 			form.Row_Code=this.rtxtFavorCodeShow.Text;
@@ -2534,7 +2534,7 @@ namespace App.Core
 		private void mnuAboutCodePlus_Click(object sender,EventArgs e) //关于函数
 		{
 			UpdateForm form=new UpdateForm();
-			form.statusLog=this;
+			form.mainForm=this;
 			form.ShowDialog(this);
 		}
 		
@@ -2712,7 +2712,7 @@ namespace App.Core
 		private void mnuNetSetting_Click(object sender, System.EventArgs e) //设置网络访问
 		{
 			SettingsForm form=new SettingsForm();
-			form.Reporter=this;
+			form.mainForm=this;
 			form.ShowDialog();
 		}
 

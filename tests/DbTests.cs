@@ -291,7 +291,7 @@ namespace App.Core.Tests
 		public void SettingsTestTheDatabaseConnection()
 		{
 			SettingsForm form = new SettingsForm();
-			form.Reporter = this.main;
+			form.mainForm = this.main;
 			form.Show();
 			Ui.Get<RadioButton>(form, "rdoDBCustom").Checked = true;
 			Ui.Get<TextBox>(form, "txtDBIP").Text = "127.0.0.1," + this.sql.Port;

@@ -177,7 +177,7 @@ namespace App.Core.Tests
 			Assert.AreEqual(File.ReadAllText(Home.Catalog), File.ReadAllText(backup));
 
 			ShareCodeForm share = new ShareCodeForm();
-			share.Session = this.main;
+			share.mainForm = this.main;
 			share.Show();
 			TreeView catalogs = Ui.Get<TreeView>(share, "tvSCatalogList");
 			Assert.AreEqual("新建目录", catalogs.Nodes[0].Text);

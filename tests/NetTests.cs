@@ -92,7 +92,7 @@ namespace App.Core.Tests
 			{
 				Home.Set("InternetServicesUri", "127.0.0.1:" + same.Port);
 				UpdateForm form = new UpdateForm();
-				form.statusLog = this.main;
+				form.mainForm = this.main;
 				Ui.Call(form, "CheckForUpdatesFunction");
 				Assert.AreEqual("您现在使用的版本即是最新版本!", Ui.LastMessage);
 				Home.Set("InternetServicesUri", "127.0.0.1:1");
@@ -117,7 +117,7 @@ namespace App.Core.Tests
 				Assert.Throws<WebException>(delegate { new App.UpdateService.CodePlusService().GetLastVersion(); });
 
 				SettingsForm form = new SettingsForm();
-				form.Reporter = this.main;
+				form.mainForm = this.main;
 				Ui.Get<TextBox>(form, "txtProxyIP").Text = "127.0.0.1";
 				Ui.Get<TextBox>(form, "txtProxyPort").Text = "abc";
 				Ui.Click(form, "btnTest");

@@ -20,7 +20,7 @@ namespace App.Core
 		private System.Windows.Forms.Button btnClose;
 		private System.Windows.Forms.GroupBox gpbServicesSettings;
 		private System.Windows.Forms.Button btnSetProxy;
-	    public MainForm Reporter = null;
+	    public MainForm mainForm = null;
         private System.Windows.Forms.Label lblCproxyAddr;
         private System.Windows.Forms.GroupBox gbpMsSqlServerSettings;
         private System.Windows.Forms.RadioButton rdoSqlLocal;
@@ -463,7 +463,7 @@ namespace App.Core
                 }
                 if (num > 0)
                 {
-                    this.Reporter.SetStatusText("开始验证代理...");
+                    this.mainForm.SetStatusText("开始验证代理...");
                     System.Threading.ThreadStart start = new System.Threading.ThreadStart(this.TestProxy);
                     System.Threading.Thread thread = new System.Threading.Thread(start);
                     thread.Start();
@@ -479,11 +479,11 @@ namespace App.Core
         {
             try
             {
-                this.Reporter.SetStatusText("尝试连接CodePlus.Net...");
+                this.mainForm.SetStatusText("尝试连接CodePlus.Net...");
                 global::App.UpdateService.CodePlusService server = new global::App.UpdateService.CodePlusService();
                 server.Proxy = new System.Net.WebProxy(this.txtProxyIP.Text, int.Parse(this.txtProxyPort.Text));
                 string text = server.GetLastVersion();
-                this.Reporter.SetStatusText("连接CodePlus.Net成功...");
+                this.mainForm.SetStatusText("连接CodePlus.Net成功...");
                 if (text != null)
                 {
                     System.Windows.Forms.MessageBox.Show("该代理能成功连接CodePlus.Net服务！", "成功", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk);
@@ -497,7 +497,7 @@ namespace App.Core
             {
                 System.Windows.Forms.MessageBox.Show("该代理不能连接CodePlus.Net服务！\n或连接超时！", "失败", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
             }
-            this.Reporter.SetStatusText("完毕!");
+            this.mainForm.SetStatusText("完毕!");
         }
         private void rdoProxySameAsIE_CheckedChanged(object sender, System.EventArgs e)
         {

@@ -42,7 +42,7 @@ namespace App.Core
 		private System.Windows.Forms.Label label2;
 		private System.Windows.Forms.TextBox txtKeyWord;
 		private System.Windows.Forms.Label label3;
-        public MainForm Session;
+        public MainForm mainForm;
 		private string mUserName;
 		public string Row_Title
 		{
@@ -500,8 +500,8 @@ namespace App.Core
 			ShowMessage();
 			if(File.Exists(System.Windows.Forms.Application.StartupPath + "\\Data\\CodeCatalog.xml") == false)
 			{
-				this.Session.SetStatusText("没有发现共享目录文件...");
-				this.Session.SetStatusText("尝试从网上下载共享目录...");
+				this.mainForm.SetStatusText("没有发现共享目录文件...");
+				this.mainForm.SetStatusText("尝试从网上下载共享目录...");
 				this.downLoadCat();
 			}
 			else
@@ -523,27 +523,27 @@ namespace App.Core
 		{						
 			try
 			{
-				this.Session.SetStatusText("开始联网更新共享目录...");
+				this.mainForm.SetStatusText("开始联网更新共享目录...");
 				this.grogBar.Value = 10;
 				App.UpdateService.CodePlusService wb = new App.UpdateService.CodePlusService();
-				this.Session.SetStatusText("联网成功！开始下载数据...");
+				this.mainForm.SetStatusText("联网成功！开始下载数据...");
 				string ccat = string.Empty;
 				Random r = new Random(System.DateTime.Now.Millisecond);
 				string R = r.Next(100000,1000000).ToString();
 				string pwd = string.Empty;
 				this.grogBar.Value = 30;
-				if(!this.Session.IsLoggedIn)
+				if(!this.mainForm.IsLoggedIn)
 				{
 					pwd = AppConfig.HashPassword(AppConfig.HashPassword("CodePlus") + R);
 					ccat = wb.GetCodeCatalog("Public",pwd,R);
 				}
 				else
 				{
-					pwd = AppConfig.HashPassword(AppConfig.HashPassword(this.Session.loginId) + R);
-					ccat = wb.GetCodeCatalog(this.Session.UserName,pwd,R);
+					pwd = AppConfig.HashPassword(AppConfig.HashPassword(this.mainForm.loginId) + R);
+					ccat = wb.GetCodeCatalog(this.mainForm.UserName,pwd,R);
 				}
 				this.grogBar.Value = 80;
-				this.Session.SetStatusText("数据下载成功,保存到CodeCatalog.xml...");
+				this.mainForm.SetStatusText("数据下载成功,保存到CodeCatalog.xml...");
 				if(!Directory.Exists(System.Windows.Forms.Application.StartupPath + "\\Data"))
 				{
 					Directory.CreateDirectory(System.Windows.Forms.Application.StartupPath + "\\Data");
@@ -554,7 +554,7 @@ namespace App.Core
 				sw.Write(ccat);
 				sw.Close();
 				this.mXmlText = ccat;
-				this.Session.SetStatusText("保存成功,开始装配...");
+				this.mainForm.SetStatusText("保存成功,开始装配...");
 				this.btnSynCatalog.Enabled = true;
 			}
 			catch(Exception e)
@@ -598,7 +598,7 @@ namespace App.Core
 				}
 			}	
 			this.grogBar.Value = 100;
-			this.Session.SetStatusText("初始化完成，可以开始共享代码！");
+			this.mainForm.SetStatusText("初始化完成，可以开始共享代码！");
 			this.grogBar.Value = 0;
 		}
 
@@ -639,13 +639,13 @@ namespace App.Core
 				"请确定",MessageBoxButtons.YesNo,MessageBoxIcon.Question)==DialogResult.Yes)
 			{
 				this.btnSynCatalog.Enabled = false;
-				this.Session.SetStatusText("开始同步共享目录...");
+				this.mainForm.SetStatusText("开始同步共享目录...");
 				this.downLoadCat();
 				this.CreateSCatalog(this.mXmlText);
 			}
 			else
 			{
-				this.Session.SetStatusText("已取消同步...");
+				this.mainForm.SetStatusText("已取消同步...");
 			}
 		}
 
@@ -700,12 +700,12 @@ namespace App.Core
 		{
 			try
 			{
-				this.Session.SetStatusText("准备上传...");
+				this.mainForm.SetStatusText("准备上传...");
 				Random r = new Random(System.DateTime.Now.Millisecond);
 				string rs = r.Next(100000,1000000).ToString();
-				string pwd = GetMD5(GetMD5(this.Session.loginId)+rs);
+				string pwd = GetMD5(GetMD5(this.mainForm.loginId)+rs);
 				App.UpdateService.CodePlusService wb = new App.UpdateService.CodePlusService();
-				this.Session.SetStatusText("开始上传共享代码...");
+				this.mainForm.SetStatusText("开始上传共享代码...");
 				//RichTextBox的文本要经其窗口读取，须在界面线程上读
 				string info = null;
 				string code = null;
@@ -713,9 +713,9 @@ namespace App.Core
 				if(wb.ShareCode(this.lblCatalogCode.Text,this.lblCatalogCode.Text+rs,this.txtTitle.Text,
 					this.txtLang.Text,this.txtCondition.Text,this.txtOS.Text,this.txtKeyWord.Text,
 					info,code,string.Empty,this.Get1246Type(),
-					this.Session.UserName,pwd,rs))
+					this.mainForm.UserName,pwd,rs))
 				{
-					this.Session.SetStatusText("上传共享代码成功!");
+					this.mainForm.SetStatusText("上传共享代码成功!");
 					this.Invoke(new MethodInvoker(delegate
 					{
 						System.Windows.Forms.MessageBox.Show("共享成功！感谢您的支持。",

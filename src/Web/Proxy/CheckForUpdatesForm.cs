@@ -12,7 +12,7 @@ namespace App.Core
 		private System.Windows.Forms.LinkLabel linkLabel1;
 		private System.Windows.Forms.GroupBox groupBox1;
 		private System.Windows.Forms.Button cmdCheck;
-		public MainForm statusLog;
+		public MainForm mainForm;
 
 		private System.ComponentModel.Container components = null;
 
@@ -57,7 +57,7 @@ namespace App.Core
 
 		private void cmdCheck_Click(object sender, System.EventArgs e)
 		{
-			this.statusLog.SetStatusText("开始检查更新...");
+			this.mainForm.SetStatusText("开始检查更新...");
 
 			System.Threading.ThreadStart updatethreadstart=new System.Threading.ThreadStart(   this.CheckForUpdatesFunction );
 
@@ -71,11 +71,11 @@ namespace App.Core
 				{
 					App.UpdateService.CodePlusService cp = new App.UpdateService.CodePlusService();
 
-					this.statusLog.SetStatusText("联网成功...");
+					this.mainForm.SetStatusText("联网成功...");
 
 					string lastversion=cp.GetLastVersion();
 
-					this.statusLog.SetStatusText("获得最新版本号...");
+					this.mainForm.SetStatusText("获得最新版本号...");
 
 					System.Version newversion=new System.Version(lastversion);
 					System.Version nowversion=new System.Version(this.ProductVersion);
@@ -89,12 +89,12 @@ namespace App.Core
 						System.Windows.Forms.MessageBox.Show("您现在使用的版本即是最新版本!","信息",System.Windows.Forms.MessageBoxButtons.OK,System.Windows.Forms.MessageBoxIcon.Information);
 					}
 
-					this.statusLog.SetStatusText("完毕!");
+					this.mainForm.SetStatusText("完毕!");
 				}
 				catch
 				{
 					System.Windows.Forms.MessageBox.Show("网络连接不正常，不能检查更新，请检查网络配置。","提示",System.Windows.Forms.MessageBoxButtons.OK,System.Windows.Forms.MessageBoxIcon.Warning);
-					this.statusLog.SetStatusText("检查更新失败!");
+					this.mainForm.SetStatusText("检查更新失败!");
 				}
 
 		}
