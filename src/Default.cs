@@ -14,7 +14,7 @@ namespace App.Core
 		public bool autoRefresh = false;
 		private bool isLoggedIn = false;
 		private string userName = string.Empty;
-		public string loginId = string.Empty;
+		public string loginPassword = string.Empty;
 
 		public bool IsLoggedIn
 		{
@@ -2642,7 +2642,7 @@ namespace App.Core
 		{
 			this.UserName=string.Empty;
 			this.IsLoggedIn=false;
-			loginId=string.Empty;
+			loginPassword=string.Empty;
 			this.SetStatusText("已经注销。");
 		}
 

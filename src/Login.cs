@@ -144,7 +144,7 @@ namespace App.Core
 				{
 					mainForm.UserName=txtUserName.Text;
 					mainForm.IsLoggedIn=true;
-					mainForm.loginId=txtPassWord.Text;
+					mainForm.loginPassword=txtPassWord.Text;
 					mainForm.SetStatusText("登录成功："+txtUserName.Text);
 					this.Close();
 				}

@@ -600,7 +600,7 @@ using System.Diagnostics;
                             MessageBox.Show("成功创建用户！\n欢迎" + txtTrueName.Text + "加入CodePlus！","恭喜",System.Windows.Forms.MessageBoxButtons.OK,System.Windows.Forms.MessageBoxIcon.Information);
                             mainForm.UserName=txtUserName.Text;
                             mainForm.IsLoggedIn=true;
-                            mainForm.loginId=txtPassWord.Text;
+                            mainForm.loginPassword=txtPassWord.Text;
                             mainForm.SetStatusText("成功创建新用户："+txtUserName.Text);
                             this.ClearText();
                             this.SetEnableCtl(false);

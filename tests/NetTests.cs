@@ -144,7 +144,7 @@ namespace App.Core.Tests
 			StringAssert.StartsWith("成功创建用户！", Ui.LastMessage);
 			Assert.IsTrue(this.main.IsLoggedIn);
 			Assert.AreEqual("当前用户：" + name, Ui.Get<StatusBarPanel>(this.main, "sbpUserInfo").Text);
-			Assert.AreEqual("secret", this.main.loginId);
+			Assert.AreEqual("secret", this.main.loginPassword);
 
 			UserRegistrationForm again = this.RegistrationForm(name);
 			Ui.Click(again, "btnRegUser");
@@ -175,7 +175,7 @@ namespace App.Core.Tests
 			this.LogIn(name, "secret");
 			Assert.IsTrue(this.main.IsLoggedIn);
 			Assert.AreEqual("当前用户：" + name, Ui.Get<StatusBarPanel>(this.main, "sbpUserInfo").Text);
-			Assert.AreEqual("secret", this.main.loginId);
+			Assert.AreEqual("secret", this.main.loginPassword);
 		}
 
 		[Test]

@@ -539,7 +539,7 @@ namespace App.Core
 				}
 				else
 				{
-					pwd = AppConfig.HashPassword(AppConfig.HashPassword(this.mainForm.loginId) + R);
+					pwd = AppConfig.HashPassword(AppConfig.HashPassword(this.mainForm.loginPassword) + R);
 					ccat = wb.GetCodeCatalog(this.mainForm.UserName,pwd,R);
 				}
 				this.grogBar.Value = 80;
@@ -703,7 +703,7 @@ namespace App.Core
 				this.mainForm.SetStatusText("准备上传...");
 				Random r = new Random(System.DateTime.Now.Millisecond);
 				string rs = r.Next(100000,1000000).ToString();
-				string pwd = GetMD5(GetMD5(this.mainForm.loginId)+rs);
+				string pwd = GetMD5(GetMD5(this.mainForm.loginPassword)+rs);
 				App.UpdateService.CodePlusService wb = new App.UpdateService.CodePlusService();
 				this.mainForm.SetStatusText("开始上传共享代码...");
 				//RichTextBox的文本要经其窗口读取，须在界面线程上读
