@@ -345,13 +345,13 @@ namespace App.Core
         {
             string serviceUri = "www.codeservice.example";
             string proxy = string.Empty;
-            int result = 0;
-            string text = string.Empty;
-            string text2 = string.Empty;
-            string text3 = string.Empty;
-            bool checked2 = false;
-            bool checked3 = true;
-            bool checked4 = true;
+            int proxyPort = 0;
+            string dbAddress = string.Empty;
+            string dbUser = string.Empty;
+            string dbPwd = string.Empty;
+            bool enableProxy = false;
+            bool sameAsInternetSettings = true;
+            bool linkLocalSQLServer = true;
             if (System.IO.File.Exists(System.Windows.Forms.Application.StartupPath + "\\CodePlus.exe.config"))
             {
                 try
@@ -359,13 +359,13 @@ namespace App.Core
                     serviceUri = AppConfig.GetConfigValue("InternetServicesUri");
                     proxy = AppConfig.GetConfigValue("Proxy");
                     string portText = AppConfig.GetConfigValue("ProxyPort");
-                    int.TryParse(portText, out result);
-                    checked2 = (AppConfig.GetConfigValue("EnableCustomProxy") == "true");
-                    checked3 = (AppConfig.GetConfigValue("SameAsInternetSettings") == "true");
-                    checked4 = (AppConfig.GetConfigValue("LinkLocalSQLServer") == "true");
-                    text = AppConfig.GetConfigValue("RemoteSQLServerUri");
-                    text2 = AppConfig.GetConfigValue("RemoteSQLServerUser");
-                    text3 = AppConfig.GetConfigValue("RemoteSQLServerPWD");
+                    int.TryParse(portText, out proxyPort);
+                    enableProxy = (AppConfig.GetConfigValue("EnableCustomProxy") == "true");
+                    sameAsInternetSettings = (AppConfig.GetConfigValue("SameAsInternetSettings") == "true");
+                    linkLocalSQLServer = (AppConfig.GetConfigValue("LinkLocalSQLServer") == "true");
+                    dbAddress = AppConfig.GetConfigValue("RemoteSQLServerUri");
+                    dbUser = AppConfig.GetConfigValue("RemoteSQLServerUser");
+                    dbPwd = AppConfig.GetConfigValue("RemoteSQLServerPWD");
                 }
                 catch (System.Exception ex)
                 {
@@ -379,14 +379,14 @@ namespace App.Core
             }
             this.txtIP.Text = serviceUri;
             this.txtProxyIP.Text = proxy;
-            if (result != 0)
+            if (proxyPort != 0)
             {
-                this.txtProxyPort.Text = result.ToString();
+                this.txtProxyPort.Text = proxyPort.ToString();
             }
-            this.rdoProxySameAsIE.Checked = checked3;
-            this.rdoProxyUseCustom.Checked = !checked3;
-            this.SetProxyControlsEnabled(!checked3);
-            if (checked2)
+            this.rdoProxySameAsIE.Checked = sameAsInternetSettings;
+            this.rdoProxyUseCustom.Checked = !sameAsInternetSettings;
+            this.SetProxyControlsEnabled(!sameAsInternetSettings);
+            if (enableProxy)
             {
                 this.chkEnableProxy.Checked = true;
             }
@@ -394,16 +394,16 @@ namespace App.Core
             {
                 this.chkEnableProxy.Checked = false;
             }
-            if (checked4)
+            if (linkLocalSQLServer)
             {
                 this.rdoDBCustom.Checked = false;
                 this.rdoSqlLocal.Checked = true;
                 this.SetDbControlsEnabled(false);
                 return;
             }
-            this.txtDBIP.Text = text;
-            this.txtDBUser.Text = AppConfig.DecryptDes(text2, AppConfig.HashPassword(text).Substring(0, 8));
-            this.txtDBPWD.Text = AppConfig.DecryptDes(text3, AppConfig.HashPassword(text).Substring(0, 8));
+            this.txtDBIP.Text = dbAddress;
+            this.txtDBUser.Text = AppConfig.DecryptDes(dbUser, AppConfig.HashPassword(dbAddress).Substring(0, 8));
+            this.txtDBPWD.Text = AppConfig.DecryptDes(dbPwd, AppConfig.HashPassword(dbAddress).Substring(0, 8));
             this.rdoDBCustom.Checked = true;
             this.rdoSqlLocal.Checked = false;
             this.SetDbControlsEnabled(true);
@@ -452,16 +452,16 @@ namespace App.Core
         {
             if (this.txtProxyIP.Text.Length > 6)
             {
-                int num = -1;
+                int port = -1;
                 try
                 {
-                    num = System.Convert.ToInt32(this.txtProxyPort.Text);
+                    port = System.Convert.ToInt32(this.txtProxyPort.Text);
                 }
                 catch
                 {
                     System.Windows.Forms.MessageBox.Show("端口必须是数字", "错误", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
                 }
-                if (num > 0)
+                if (port > 0)
                 {
                     this.mainForm.SetStatusText("开始验证代理...");
                     System.Threading.ThreadStart start = new System.Threading.ThreadStart(this.TestProxy);
@@ -480,11 +480,11 @@ namespace App.Core
             try
             {
                 this.mainForm.SetStatusText("尝试连接CodePlus.Net...");
-                global::App.UpdateService.CodePlusService server = new global::App.UpdateService.CodePlusService();
+                App.UpdateService.CodePlusService server = new App.UpdateService.CodePlusService();
                 server.Proxy = new System.Net.WebProxy(this.txtProxyIP.Text, int.Parse(this.txtProxyPort.Text));
-                string text = server.GetLastVersion();
+                string lastVersion = server.GetLastVersion();
                 this.mainForm.SetStatusText("连接CodePlus.Net成功...");
-                if (text != null)
+                if (lastVersion != null)
                 {
                     System.Windows.Forms.MessageBox.Show("该代理能成功连接CodePlus.Net服务！", "成功", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk);
                 }
