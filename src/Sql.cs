@@ -21,9 +21,9 @@ namespace App.Core
                 if (_connString != string.Empty) { return _connString; }
                 
 
-				string productKey = AppConfig.GetConfigValue("LinkLocalSQLServer");
+				string linkLocalSQLServer = AppConfig.GetConfigValue("LinkLocalSQLServer");
 				
-				if (productKey=="true")
+				if (linkLocalSQLServer=="true")
 				{
 					_connString ="server=(local);Integrated Security=SSPI;database=";
 				}

@@ -19,41 +19,31 @@ namespace App.Core
 		public static AppConfig.ProxyInfo ReadSystemProxy()
 		{
 
-			Microsoft.Win32.RegistryKey pk;
-
 			//Get IE Proxy information:
-			pk= Microsoft.Win32.Registry.CurrentUser;
-			string k;
-			k= @"Software\Microsoft\Windows\CurrentVersion\Internet Settings";
-
 			Microsoft.Win32.RegistryKey rkWinInet;
-			rkWinInet = pk.OpenSubKey(k,true);
+			rkWinInet = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Internet Settings",true);
 
-			AppConfig.ProxyInfo ok;
+			AppConfig.ProxyInfo proxy;
 
-			ok.IsEnabled=Convert.ToString(rkWinInet.GetValue("ProxyEnable"))=="1";  
+			proxy.IsEnabled=Convert.ToString(rkWinInet.GetValue("ProxyEnable"))=="1";  
 		
-			string l;
-			l=Convert.ToString(rkWinInet.GetValue("ProxyServer"));
+			string proxyServer;
+			proxyServer=Convert.ToString(rkWinInet.GetValue("ProxyServer"));
 
-			char[] splitter=
-			{
-				':'
-			};
-			string[] strItem=l.Split(splitter);
+			string[] strItem=proxyServer.Split(':');
 			if (strItem.Length==2)
 			{
-				ok.Host =strItem[0];
-				int.TryParse (strItem[1],out ok.Port); 
+				proxy.Host =strItem[0];
+				int.TryParse (strItem[1],out proxy.Port); 
 			}
 			else
 			{
-				ok.Host =string.Empty;
-				ok.Port = 0;
+				proxy.Host =string.Empty;
+				proxy.Port = 0;
 			}
 			rkWinInet.Close();
 
-			return ok;
+			return proxy;
 		}
 
 		public static void WriteDefaultConfig()
@@ -125,14 +115,14 @@ namespace App.Core
 
 		public static void SetConfigValue(string key,string value)
 		{
-			string s="//add[@key='"+key+"']";
+			string xpath="//add[@key='"+key+"']";
 			XmlDocument doc=new XmlDocument();
 			doc.XmlResolver=null;
 
 
 			doc.Load(Application.StartupPath+"\\CodePlus.exe.config");
 
-			XmlNode node= doc.SelectSingleNode(s);
+			XmlNode node= doc.SelectSingleNode(xpath);
 
 			node.Attributes["value"].Value=value;
 
@@ -143,13 +133,13 @@ namespace App.Core
 		{
 			try
 			{
-			string s="//add[@key='"+key+"']";
+			string xpath="//add[@key='"+key+"']";
 			XmlDocument doc=new XmlDocument();
 			doc.XmlResolver=null;
 
 			doc.Load(Application.StartupPath+"\\CodePlus.exe.config");
 
-			XmlNode node= doc.SelectSingleNode(s); 
+			XmlNode node= doc.SelectSingleNode(xpath); 
 
 			return node.Attributes["value"].Value;
 			}
