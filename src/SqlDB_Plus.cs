@@ -71,9 +71,9 @@ namespace App.Core
 			SqlHelper helper = new SqlHelper();
 			helper.DatabaseName = databaseName;
 			SqlDataReader reader =null;
-			bool isV = this.IsView(databaseName,tableName);
+			bool isView = this.IsView(databaseName,tableName);
 			string strCommand = String.Empty;
-			if(!isV)
+			if(!isView)
 			{
                 strCommand="SELECT syscolumns.id,syscolumns.name, systypes.name AS type, syscolumns.length,syscolumns.isnullable,syscolumns.xprec,syscolumns.xscale,syscomments.text,sysproperties.value,0 as isView,0 as depid FROM syscolumns INNER JOIN systypes ON syscolumns.xusertype = systypes.xusertype left join syscomments on syscolumns.cdefault=syscomments.id left join sysproperties on syscolumns.id=sysproperties.id and syscolumns.colid=sysproperties.smallid  WHERE syscolumns.id = OBJECT_ID('"+EscapeLiteral(tableName)+"') and syscolumns.name<>'dtproperties' ORDER BY syscolumns.colid";
 			}
@@ -87,7 +87,7 @@ namespace App.Core
 			string columnarr = string.Empty;
 			while(reader.Read())
 			{
-                if (isV && IsColumnRepeat(columnarr, reader["name"].ToString()))
+                if (isView && IsColumnRepeat(columnarr, reader["name"].ToString()))
                 {
                 }
                 else
@@ -100,9 +100,9 @@ namespace App.Core
                     col.Xprec = int.Parse(reader["xprec"].ToString());
                     col.Xscale = int.Parse(reader["xscale"].ToString());
                     col.DefaultValue = reader["text"].ToString();
-                    if (isV)  //如果为视图
+                    if (isView)  //如果为视图
                     {
-                        col.CHName = GetCHluName(databaseName, tableName, col.Name);
+                        col.CHName = GetViewColumnCHName(databaseName, tableName, col.Name);
                     }
                     else
                     {
@@ -180,27 +180,27 @@ namespace App.Core
         /// <summary>
         /// 查找视图里字段的所属表，若有返回表名，若无返回string.empty;
         /// </summary>
-        private string GetCHluName(string databaseName, string viewName, string viewColumnName)
+        private string GetViewColumnCHName(string databaseName, string viewName, string viewColumnName)
         {
             string ret = string.Empty;
-            string strcm = GetProcedureText(databaseName, viewName);
+            string viewSql = GetProcedureText(databaseName, viewName);
             string tableName = string.Empty;
             string columnName = string.Empty;
-            if (GetTableAndColumn(strcm, viewColumnName, out tableName, out columnName))
+            if (GetTableAndColumn(viewSql, viewColumnName, out tableName, out columnName))
             {
                 if (IsView(databaseName, tableName))
                 {
-                    ret = GetCHluName(databaseName, tableName, columnName);
+                    ret = GetViewColumnCHName(databaseName, tableName, columnName);
                 }
                 else
                 {
-                    ret = GetCHluFormTable(databaseName, tableName, columnName);
+                    ret = GetTableColumnCHName(databaseName, tableName, columnName);
                 }
             }
             return ret;
         }
 
-        private string GetCHluFormTable(string databaseName, string tableName, string columnName)
+        private string GetTableColumnCHName(string databaseName, string tableName, string columnName)
         {
             string ret = string.Empty;
             string strCommand = @"SELECT dbo.sysproperties.[value] FROM dbo.syscolumns INNER JOIN 
