@@ -493,7 +493,7 @@ using System.Diagnostics;
                 {
                     btnCheckUser.Enabled = false;
                     mainForm.SetStatusText("正在联网检查用户名...");
-                    System.Threading.ThreadStart threadStart = new System.Threading.ThreadStart(this.ThreadMethod);
+                    System.Threading.ThreadStart threadStart = new System.Threading.ThreadStart(this.CheckUserName);
                     System.Threading.Thread thread = new System.Threading.Thread(threadStart);
                     thread.Start();				
                 }
@@ -509,7 +509,7 @@ using System.Diagnostics;
             }
         }
 
-        private void ThreadMethod()
+        private void CheckUserName()
         {
             try
             {
@@ -561,7 +561,7 @@ using System.Diagnostics;
             {
                 btnRegUser.Enabled = false;
                 mainForm.SetStatusText("正在联网注册用户信息...");
-                System.Threading.ThreadStart threadStart = new System.Threading.ThreadStart(this.ThreadMethod1);
+                System.Threading.ThreadStart threadStart = new System.Threading.ThreadStart(this.CreateUser);
                 System.Threading.Thread thread = new System.Threading.Thread(threadStart);
                 thread.Start();					
             }
@@ -574,7 +574,7 @@ using System.Diagnostics;
             }
         }
 
-        private void ThreadMethod1()
+        private void CreateUser()
         {
             try
             {
