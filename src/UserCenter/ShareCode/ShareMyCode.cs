@@ -37,7 +37,7 @@ namespace App.Core
 		private System.Windows.Forms.Button btnShare;
 		private System.Windows.Forms.Button btnClose;
 		private System.Windows.Forms.Panel panel1;
-		private System.Windows.Forms.ProgressBar grogBar;
+		private System.Windows.Forms.ProgressBar progBar;
 		private System.Windows.Forms.RichTextBox rtxtShowInfo;
 		private System.Windows.Forms.Label label2;
 		private System.Windows.Forms.TextBox txtKeyWord;
@@ -133,7 +133,7 @@ namespace App.Core
             this.btnShare = new System.Windows.Forms.Button();
             this.btnClose = new System.Windows.Forms.Button();
             this.panel1 = new System.Windows.Forms.Panel();
-            this.grogBar = new System.Windows.Forms.ProgressBar();
+            this.progBar = new System.Windows.Forms.ProgressBar();
             this.rtxtShowInfo = new System.Windows.Forms.RichTextBox();
             this.btnSynCatalog = new System.Windows.Forms.Button();
             this.lblCatalogCode = new System.Windows.Forms.Label();
@@ -413,19 +413,19 @@ namespace App.Core
             // 
             this.panel1.BackColor = System.Drawing.Color.RosyBrown;
             this.panel1.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-            this.panel1.Controls.Add(this.grogBar);
+            this.panel1.Controls.Add(this.progBar);
             this.panel1.ForeColor = System.Drawing.SystemColors.Desktop;
             this.panel1.Location = new System.Drawing.Point(0, 496);
             this.panel1.Name = "panel1";
             this.panel1.Size = new System.Drawing.Size(760, 24);
             this.panel1.TabIndex = 5;
             // 
-            // grogBar
+            // progBar
             // 
-            this.grogBar.Name = "grogBar";
-            this.grogBar.Size = new System.Drawing.Size(760, 23);
-            this.grogBar.Step = 1;
-            this.grogBar.TabIndex = 0;
+            this.progBar.Name = "progBar";
+            this.progBar.Size = new System.Drawing.Size(760, 23);
+            this.progBar.Step = 1;
+            this.progBar.TabIndex = 0;
             // 
             // rtxtShowInfo
             // 
@@ -524,14 +524,14 @@ namespace App.Core
 			try
 			{
 				this.mainForm.SetStatusText("开始联网更新共享目录...");
-				this.grogBar.Value = 10;
+				this.progBar.Value = 10;
 				App.UpdateService.CodePlusService wb = new App.UpdateService.CodePlusService();
 				this.mainForm.SetStatusText("联网成功！开始下载数据...");
 				string ccat = string.Empty;
 				Random r = new Random(System.DateTime.Now.Millisecond);
 				string R = r.Next(100000,1000000).ToString();
 				string pwd = string.Empty;
-				this.grogBar.Value = 30;
+				this.progBar.Value = 30;
 				if(!this.mainForm.IsLoggedIn)
 				{
 					pwd = AppConfig.HashPassword(AppConfig.HashPassword("CodePlus") + R);
@@ -542,7 +542,7 @@ namespace App.Core
 					pwd = AppConfig.HashPassword(AppConfig.HashPassword(this.mainForm.loginPassword) + R);
 					ccat = wb.GetCodeCatalog(this.mainForm.UserName,pwd,R);
 				}
-				this.grogBar.Value = 80;
+				this.progBar.Value = 80;
 				this.mainForm.SetStatusText("数据下载成功,保存到CodeCatalog.xml...");
 				if(!Directory.Exists(System.Windows.Forms.Application.StartupPath + "\\Data"))
 				{
@@ -592,14 +592,14 @@ namespace App.Core
 					CreateNode(ds.Tables[0].Rows,dr["Code"].ToString(),tnn);					
 				}				
 				tvSCatalogList.Refresh();
-				if(this.grogBar.Value < 100)
+				if(this.progBar.Value < 100)
 				{
-					this.grogBar.Value += 1;
+					this.progBar.Value += 1;
 				}
 			}	
-			this.grogBar.Value = 100;
+			this.progBar.Value = 100;
 			this.mainForm.SetStatusText("初始化完成，可以开始共享代码！");
-			this.grogBar.Value = 0;
+			this.progBar.Value = 0;
 		}
 
 		private void CreateNode(DataRowCollection Rows,string Code,TreeNode tn)
@@ -610,9 +610,9 @@ namespace App.Core
 				{
 					if(dr["Code"].ToString().Remove(dr["Code"].ToString().Length - 3,3) == Code)
 					{
-						if(this.grogBar.Value < 100)
+						if(this.progBar.Value < 100)
 						{
-							this.grogBar.Value += 1;
+							this.progBar.Value += 1;
 						}
 						TreeNode tt = new TreeNode();
 						tt.Text = dr["Name"].ToString();
@@ -665,7 +665,7 @@ namespace App.Core
 			}
 		}
 
-		private byte Get1246Type()
+		private byte GetSelectedType()
 		{
 			if(this.rdoComp.Checked == true)
 			{
@@ -712,7 +712,7 @@ namespace App.Core
 				this.Invoke(new MethodInvoker(delegate { info = this.rtxtInfo.Text; code = this.rtxtCode.Text; }));
 				if(wb.ShareCode(this.lblCatalogCode.Text,this.lblCatalogCode.Text+rs,this.txtTitle.Text,
 					this.txtLang.Text,this.txtCondition.Text,this.txtOS.Text,this.txtKeyWord.Text,
-					info,code,string.Empty,this.Get1246Type(),
+					info,code,string.Empty,this.GetSelectedType(),
 					this.mainForm.UserName,pwd,rs))
 				{
 					this.mainForm.SetStatusText("上传共享代码成功!");
@@ -729,7 +729,7 @@ namespace App.Core
 					{
 						System.Windows.Forms.MessageBox.Show("共享失败！","出错信息",MessageBoxButtons.OK,MessageBoxIcon.Warning);
 						this.btnShare.Enabled = true;
-						this.isActivityControl(true);
+						this.SetInputsEnabled(true);
 					}));
 				}
 			}
@@ -739,7 +739,7 @@ namespace App.Core
 				{
 					System.Windows.Forms.MessageBox.Show(e.ToString());
 					this.btnShare.Enabled = true;
-					this.isActivityControl(true);
+					this.SetInputsEnabled(true);
 				}));
 			}
 		}
@@ -795,20 +795,20 @@ namespace App.Core
 			}
 			else
 			{
-				this.isActivityControl(false);
+				this.SetInputsEnabled(false);
 				return true;
 			}
 		}
 
-		private void isActivityControl(bool FgValue)
+		private void SetInputsEnabled(bool enabled)
 		{
-			this.txtCondition.Enabled = FgValue;
-			this.txtKeyWord.Enabled = FgValue;
-			this.txtLang.Enabled = FgValue;
-			this.txtOS.Enabled = FgValue;
-			this.txtTitle.Enabled = FgValue;
-			this.rtxtCode.Enabled = FgValue;
-			this.rtxtInfo.Enabled = FgValue;
+			this.txtCondition.Enabled = enabled;
+			this.txtKeyWord.Enabled = enabled;
+			this.txtLang.Enabled = enabled;
+			this.txtOS.Enabled = enabled;
+			this.txtTitle.Enabled = enabled;
+			this.rtxtCode.Enabled = enabled;
+			this.rtxtInfo.Enabled = enabled;
 		}
 	}
 }
