@@ -88,7 +88,7 @@ namespace App.Core
 			this.Name = "UpdateForm";
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
 			this.Text = "关于CodePlus";
-			this.Load += new System.EventHandler(this.CheckForUpdatesForm_Load);
+			this.Load += new System.EventHandler(this.UpdateForm_Load);
 			this.ResumeLayout(false);
 
 		}

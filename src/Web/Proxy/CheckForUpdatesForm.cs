@@ -40,7 +40,7 @@ namespace App.Core
 		}
 
 
-		private void CheckForUpdatesForm_Load(object sender, System.EventArgs e)
+		private void UpdateForm_Load(object sender, System.EventArgs e)
 		{
 			this.richTextBox1.Text = "示例软件工作室出品\nCopyRight (c)2003-2004\n保留一切权利\n当前版本：" + this.ProductVersion ;
 		}
