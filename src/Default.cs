@@ -1766,7 +1766,7 @@ namespace App.Core
 			this.IsLoggedIn=false;
 			this.ShowTabPage(this.tabCMain,tabPFavorCode,0,true);
 			workMode=WorkMode.常用代码;
-			tabLeftTree.SelectedTab=tabLeftTree.TabPages[1];
+			tabLeftTree.SelectedTab=this.tapCodeOnNet;
 
 		}
 
@@ -2546,12 +2546,12 @@ namespace App.Core
 
 		private void mnuConnectDb_Click(object sender, System.EventArgs e) //打开数据库连接
 		{
-			this.tabLeftTree.SelectedTab=tabLeftTree.TabPages[0];
+			this.tabLeftTree.SelectedTab=this.tapDefaultTree;
 		}
 
 		private void mnuFavorCode_Click(object sender, System.EventArgs e) //打开常用源码页
 		{
-			this.tabLeftTree.SelectedTab=tabLeftTree.TabPages[1];
+			this.tabLeftTree.SelectedTab=this.tapCodeOnNet;
 		}
 		#endregion
 
@@ -2565,10 +2565,10 @@ namespace App.Core
 			switch(button.Tag.ToString())
 			{
 				case "tbBOpenFavorCode":
-					this.tabLeftTree.SelectedTab=tabLeftTree.TabPages[1];
+					this.tabLeftTree.SelectedTab=this.tapCodeOnNet;
 					break;
 				case "tbBConnectDB":
-					this.tabLeftTree.SelectedTab=tabLeftTree.TabPages[0];
+					this.tabLeftTree.SelectedTab=this.tapDefaultTree;
 					break;
 			}
 			
@@ -2617,7 +2617,7 @@ namespace App.Core
 
 		private void statusInfo_PanelClick(object sender, System.Windows.Forms.StatusBarPanelClickEventArgs e) 
 		{
-			if(e.StatusBarPanel.Equals(this.statusInfo.Panels[2]))
+			if(e.StatusBarPanel.Equals(this.sbpAuthorInfo))
 			{
 				this.sbpAuthorInfo.Text="Designed by Elnevex (C) 2004.";
 			}
