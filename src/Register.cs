@@ -550,9 +550,7 @@ using System.Diagnostics;
 
         private bool IsRight(string p_str)
         {
-            bool blnRet=true;
-
-            return blnRet;
+            return true;
         }
 
         private void btnRegUser_Click(object sender, System.EventArgs e)

@@ -174,11 +174,10 @@ namespace App.Core
 		{
 			System.Security.Cryptography.DESCryptoServiceProvider desDecrypt=new System.Security.Cryptography.DESCryptoServiceProvider();
 			byte [] buffer=new byte[text.Length/2];
-			int i,num;
+			int i;
 			for (i=0; i<text.Length/2; i++)
 			{
-				num = Convert.ToInt32(text.Substring(i*2, 2),16);
-				buffer[i] = (byte)num;
+				buffer[i] = Convert.ToByte(text.Substring(i*2, 2),16);
 			}
 			desDecrypt.Key=System.Text.Encoding.ASCII.GetBytes(key);
 			desDecrypt.IV=System.Text.Encoding.ASCII.GetBytes(key);
